@@ -1,0 +1,606 @@
+using SalesOrders.DataAccessLayer;
+using SalesOrders.Models;
+using SalesOrders.ViewModels;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Windows.UI;
+using Windows.UI.Xaml;
+using Windows.UI.Xaml.Input;
+using Windows.UI.Xaml.Media;
+using Windows.UI.Xaml.Controls;
+using Windows.UI.Xaml.Controls.Primitives;
+using Windows.UI.ViewManagement;
+using Windows.UI.Text;
+
+namespace SalesOrders.Views
+{
+    public sealed partial class Items : Page
+    {
+        private void ItemSearch_QuerySubmitted(SearchBox sender, SearchBoxQuerySubmittedEventArgs args)
+        {
+            if (CategItemsPopup.IsOpen) { CategItemsPopup.IsOpen = false; }
+
+            if (OrdRemarksPopup.IsOpen) { OrdRemarksPopup.IsOpen = false; }
+
+            if (ItemsSortPopup.IsOpen) { ItemsSortPopup.IsOpen = false; }
+
+            if (CategItemsPopup.IsOpen) { CategItemsPopup.IsOpen = false; }
+
+            if (OrdRemarksPopup.IsOpen) { OrdRemarksPopup.IsOpen = false; }
+
+            if (ItemsSortPopup.IsOpen) { ItemsSortPopup.IsOpen = false; }
+
+            TimerTick = 0;
+
+            // A shorter query than last time means characters were deleted, so filtering restarts
+            // from the unsearched list; a longer query keeps narrowing the current one.
+            if (args.QueryText.Length < prevLen)
+            {
+                itemsList = itemsListOrg;
+            }
+
+            if (args.QueryText.Length > 0)
+            {
+                // An empty query starts no timer, so clearing the box by typing leaves the list as
+                // it was until prevLen triggers a reset on the next shorter query.
+                Query_Text = args.QueryText.ToString();
+                // The filter itself is deferred to InputTimer, and TimerTick is reset above so
+                // each keystroke restarts the wait instead of filtering on every character.
+                InputTimer.Start();
+            }
+
+            // Remembered so the next query can tell deletion from extension; every handler that
+            // empties the box sets this back to 0 to match.
+            prevLen = args.QueryText.Length;
+
+        }
+
+        private void ItemSearch_DoubleTapped(Object sender, DoubleTappedRoutedEventArgs e)
+        {
+            SearchBox sb = (SearchBox)FindName("ItemSearch");
+
+            if (sb.QueryText != "")
+            {
+                sb.QueryText = "";
+            }
+
+            prevLen = 0;
+
+            ItemsListView.ItemsSource = itemsListOrg;
+            itemsList = itemsListOrg;
+        }
+
+        private void ClearSearchBox_Click(Object sender, RoutedEventArgs e)
+        {
+            SearchBox sb = (SearchBox)FindName("ItemSearch");
+
+            if (sb.QueryText != "")
+            {
+                sb.QueryText = "";
+            }
+
+            prevLen = 0;
+
+            ItemsListView.ItemsSource = itemsListOrg;
+            sb.Focus(FocusState.Programmatic);
+            itemsList = itemsListOrg;
+        }
+
+        private void SortItemList_Click(object sender, RoutedEventArgs e)
+        {
+            if (CategItemsPopup.IsOpen) { CategItemsPopup.IsOpen = false; }
+
+            if (OrdRemarksPopup.IsOpen) { OrdRemarksPopup.IsOpen = false; }
+
+            if (!ItemsSortPopup.IsOpen)
+            {
+                ItemsSortPopup.IsOpen = true;
+            }
+        }
+
+        private void ItemsSortListView_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            if (ItemsSortPopup.IsOpen)
+            {
+                ItemsSortPopup.IsOpen = false;
+            }
+        }
+
+        private void OnItemsSortPopupLoaded(object sender, RoutedEventArgs e)
+        {
+            ItemsSortListView.ItemsSource = sortingItems;
+        }
+
+        private void ItemsSortAscClicked(object sender, RoutedEventArgs e)
+        {
+            if (ItemsSortPopup.IsOpen)
+            {
+                ItemsSortPopup.IsOpen = false;
+            }
+
+            Button b = (Button)sender;
+            // Tag "1" sorts by description and "2" by code; any other tag leaves the order as it
+            // is but still rebinds the list.
+            String filter = b.Tag.ToString();
+
+            if (filter == "1")
+            {
+                // Sorting reorders the current, possibly searched, itemsList; itemsListOrg is left
+                // unsorted, so deleting search text drops the sort order.
+                itemsList = itemsList.OrderBy(c => c.StpIteDescription).ToList();
+            }
+
+            if (filter == "2")
+            {
+                itemsList = itemsList.OrderBy(c => c.StpIteCode).ToList();
+            }
+            ItemsListView.ItemsSource = itemsList;
+        }
+
+        private void ItemsSortDescClicked(object sender, RoutedEventArgs e)
+        {
+            if (ItemsSortPopup.IsOpen)
+            {
+                ItemsSortPopup.IsOpen = false;
+            }
+
+            Button b = (Button)sender;
+            String filter = b.Tag.ToString();
+
+            if (filter == "1")
+            {
+                itemsList = itemsList.OrderByDescending(c => c.StpIteDescription).ToList();
+            }
+
+            if (filter == "2")
+            {
+                itemsList = itemsList.OrderByDescending(c => c.StpIteCode).ToList();
+            }
+            ItemsListView.ItemsSource = itemsList;
+        }
+
+        private void ItemsSortExitClicked(object sender, RoutedEventArgs e)
+        {
+
+            if (ItemsSortPopup.IsOpen)
+            {
+                ItemsSortPopup.IsOpen = false;
+            }
+        }
+
+        /// <summary>
+        /// Press-and-hold swaps the two quantity boxes of every realised row to show stock
+        /// balances, and releasing (any state other than Started) puts the entered quantities back.
+        /// </summary>
+        private void ShowBalances_Holding(object sender, HoldingRoutedEventArgs e)
+        {
+            if (e.HoldingState == Windows.UI.Input.HoldingState.Started)
+            {
+                holding = true;
+
+                if (ItemsSortPopup.IsOpen)
+                {
+                    ItemsSortPopup.IsOpen = false;
+                }
+
+                if (CategItemsPopup.IsOpen)
+                {
+                    CategItemsPopup.IsOpen = false;
+                }
+
+                foreach (Object item in ItemsListView.Items)
+                {
+                    // ContainerFromItem returns null for rows the ListView has not realised, and
+                    // FindChildren then returns null, so only rows currently materialised are
+                    // updated.
+                    ListViewItem myListViewItem = (ListViewItem)(ItemsListView.ContainerFromItem(item));
+                    List<ContentPresenter> presenter = FindChildren<ContentPresenter>(myListViewItem);
+
+                    if (presenter != null)
+                    {
+                        if (presenter.Count > 0)
+                        {
+                            // Each row template must hold a TextBox named unitsA whose Tag is the
+                            // item code and whose parent Grid also holds unitsB; a missing box
+                            // throws here.
+                            TextBox item1 = FindChild<TextBox>(presenter[0], "unitsA");
+                            grid = (item1.Parent as Grid);
+                            String iteCode = item1.Tag.ToString();
+                            // First throws if no item in itemsList has this code, so the rows
+                            // shown must come from itemsList and not from another list.
+                            ASTP AstpItem = itemsList.First(p => p.StpIteCode == iteCode);
+
+                            if (grid != null && AstpItem != null)
+                            {
+                                item1.Text = AstpItem.StpYpoloipoA.ToString();
+                                // Zero and negative balances are both drawn red; only strictly
+                                // positive balances are green.
+                                if (AstpItem.StpYpoloipoA > 0)
+                                {
+                                    item1.Foreground = new SolidColorBrush(Colors.Green);
+                                }
+                                else
+                                {
+                                    item1.Foreground = new SolidColorBrush(Colors.Red);
+                                }
+                                item1.FontWeight = FontWeights.Bold;
+
+                                TextBox item2 = (TextBox)grid.FindName("unitsB");
+                                item2.Text = AstpItem.StpYpoloipoB.ToString();
+                                if (AstpItem.StpYpoloipoB > 0)
+                                {
+                                    item2.Foreground = new SolidColorBrush(Colors.Green);
+                                }
+                                else
+                                {
+                                    item2.Foreground = new SolidColorBrush(Colors.Red);
+                                }
+                                item2.FontWeight = FontWeights.Bold;
+                            }
+                        }
+                    }
+                }
+            }
+            else
+            {
+
+                foreach (Object item in ItemsListView.Items)
+                {
+                    ListViewItem myListViewItem = (ListViewItem)(ItemsListView.ContainerFromItem(item));
+                    List<ContentPresenter> presenter = FindChildren<ContentPresenter>(myListViewItem);
+
+                    if (presenter != null)
+                    {
+                        if (presenter.Count > 0)
+                        {
+                            TextBox item1 = FindChild<TextBox>(presenter[0], "unitsA");
+                            grid = (item1.Parent as Grid);
+                            String iteCode = item1.Tag.ToString();
+                            ASTP AstpItem = itemsList.First(p => p.StpIteCode == iteCode);
+
+                            if (grid != null && AstpItem != null)
+                            {
+                                // A quantity of 0 is shown as an empty box rather than "0",
+                                // matching how unentered quantities appear.
+                                if (AstpItem.UnitsA == 0)
+                                {
+                                    item1.Text = "";
+                                }
+                                else
+                                {
+                                    item1.Text = AstpItem.UnitsA.ToString();
+                                }
+                                item1.Foreground = new SolidColorBrush(Colors.Blue);
+                                item1.FontWeight = FontWeights.Normal;
+
+                                TextBox item2 = (TextBox)grid.FindName("unitsB");
+
+                                if (AstpItem.UnitsB == 0)
+                                {
+                                    item2.Text = "";
+                                }
+                                else
+                                {
+                                    item2.Text = AstpItem.UnitsB.ToString();
+                                }
+                                item2.Foreground = new SolidColorBrush(Colors.Blue);
+                                item2.FontWeight = FontWeights.Normal;
+                            }
+                        }
+                    }
+                }
+
+                // Cleared only after every row has been restored, so holding stays true while the
+                // restore loop runs.
+                holding = false;
+            }
+        }
+
+        /// <summary>
+        /// Depth-first search that stops descending at the first match on each branch, so children
+        /// nested inside a matching element are not collected. A null parent returns null rather
+        /// than an empty list.
+        /// </summary>
+        private List<childItem> FindChildren<childItem>(DependencyObject parent) where childItem : DependencyObject
+        {
+            if (parent == null) return null;
+
+            List<childItem> retList = new List<childItem>();
+
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
+            {
+                var child = VisualTreeHelper.GetChild(parent, i);
+
+                if (child != null && child is childItem)
+                {
+                    retList.Add((childItem)child);
+                }
+                else
+                {
+                    // Non-matching children are searched recursively; a null child returns null,
+                    // which AddRange would reject.
+                    retList.AddRange(FindChildren<childItem>(child));
+                }
+            }
+
+            return retList;
+        }
+
+        public void RefreshCategItemsView()
+        {
+            categitemsList = categitemsVM.GetCategItems();
+
+            CategItemsListView.ItemsSource = categitemsList;
+        }
+
+        private void CitSearchBox_QueryChanged(SearchBox sender, SearchBoxQueryChangedEventArgs args)
+        {
+            if ((args.QueryText != null))
+            {
+                // Case-insensitive substring match on category name; it always filters the full
+                // categitemsList, so typing and deleting never loses categories.
+                CategItemsListView.ItemsSource =
+                    categitemsList.Where(c => c.CitName.ToUpper().Contains(args.QueryText.ToUpper())).ToList();
+            }
+        }
+
+        private void ShowAllCats_Click(object sender, RoutedEventArgs e)
+        {
+            SearchBox sb = (SearchBox)FindName("ItemSearch");
+            if (sb.QueryText != "")
+            {
+                sb.QueryText = "";
+            }
+
+            prevLen = 0;
+
+            RefreshCategItemsView();
+            ItemsListView.ItemsSource = itemsListAll;
+            itemsList = itemsListAll;
+            // Resetting itemsListOrg too makes a later search shrink back to all items rather than
+            // to the previous category.
+            itemsListOrg = itemsListAll;
+        }
+
+        private void CategItemsExitClicked(object sender, RoutedEventArgs e)
+        {
+            string orient = ((ApplicationView.GetForCurrentView().Orientation).ToString());
+
+            ShowItemCategs.Visibility = Windows.UI.Xaml.Visibility.Visible;
+            // In portrait the category panel is a popup, so only the landscape side panel and
+            // splitter are collapsed here.
+            if (orient == "Landscape")
+            {
+                CategItemsPanel.Visibility = Windows.UI.Xaml.Visibility.Collapsed;
+                SplitterPanel.Visibility = Windows.UI.Xaml.Visibility.Collapsed;
+            }
+
+        }
+
+        private void CategItemsListView_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            SearchBox sb = (SearchBox)FindName("ItemSearch");
+            if (sb.QueryText != "")
+            {
+                sb.QueryText = "";
+            }
+
+            prevLen = 0;
+            var cit = e.ClickedItem;
+
+            // Filters from itemsListAll, not itemsList, so choosing a category discards any
+            // earlier search or category filter; the result also becomes the base list for later
+            // searches.
+            itemsList = itemsListAll.Where(c => c.StpIteCat == ((ACIT)cit).CitCode).ToList();
+            ItemsListView.ItemsSource = itemsList;
+            itemsListOrg = itemsList;
+        }
+
+        private void CategItemsListView_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            SearchBox sb = (SearchBox)FindName("ItemSearch");
+            if (sb.QueryText != "")
+            {
+                sb.QueryText = "";
+            }
+
+            prevLen = 0;
+
+            // Stored in the field so ShowItemCategs_Click can tell whether a category is active
+            // when the side panel reopens.
+            cit = CategItemsListView.SelectedItem;
+
+            // SelectedItem becomes null when the selection is cleared, which falls back to showing
+            // every item.
+            if (cit == null)
+            {
+                ItemsListView.ItemsSource = itemsListAll;
+                itemsList = itemsListAll;
+                itemsListOrg = itemsListAll;
+                return;
+            }
+
+            itemsList = itemsListAll.Where(c => c.StpIteCat == ((ACIT)cit).CitCode).ToList();
+
+            ItemsListView.ItemsSource = itemsList;
+            itemsListOrg = itemsList;
+        }
+
+        private void ShowItemCategs_Click(object sender, RoutedEventArgs e)
+        {
+            string orient = ((ApplicationView.GetForCurrentView().Orientation).ToString());
+
+            ShowItemCategs.Visibility = Windows.UI.Xaml.Visibility.Collapsed;
+
+            if (orient == "Landscape")
+            {
+                CategItemsPanel.Visibility = Windows.UI.Xaml.Visibility.Visible;
+                SplitterPanel.Visibility = Windows.UI.Xaml.Visibility.Visible;
+
+                // With no stored category the full list is restored; otherwise the current,
+                // possibly searched or sorted, itemsList is kept.
+                if (cit == null)
+                {
+                    ItemsListView.ItemsSource = itemsListAll;
+                    itemsList = itemsListAll;
+                    itemsListOrg = itemsListAll;
+                }
+                else if (itemsList != null)
+                {
+                    ItemsListView.ItemsSource = itemsList;
+                }
+                else
+                {
+                    ItemsListView.ItemsSource = itemsListAll;
+                    itemsList = itemsListAll;
+                    itemsListOrg = itemsListAll;
+                }
+            }
+
+            // Portrait shows categories in a popup instead of the side panel, so nothing else
+            // changes here.
+            if (orient == "Portrait")
+            {
+                if (!CategItemsPopup.IsOpen)
+                {
+                    CategItemsPopup.IsOpen = true;
+                }
+            }
+        }
+
+        private void OnCategItemsPopupLoaded(object sender, RoutedEventArgs e)
+        {
+            // The popup keeps its own list, separate from the side panel's categitemsList, so the
+            // two search boxes filter independently.
+            RefreshCategItemsPopupView();
+        }
+
+        public void RefreshCategItemsPopupView()
+        {
+            categitemspopupList = categitemsVM.GetCategItems();
+
+            CategItemsPopupListView.ItemsSource = categitemspopupList;
+        }
+
+        private void CitPopupSearchBox_QueryChanged(SearchBox sender, SearchBoxQueryChangedEventArgs args)
+        {
+            if ((args.QueryText != null))
+            {
+                CategItemsPopupListView.ItemsSource =
+                    categitemspopupList.Where(c => c.CitName.ToUpper().Contains(args.QueryText.ToUpper())).ToList();
+            }
+
+        }
+
+        private void ShowAllCatsP_Click(object sender, RoutedEventArgs e)
+        {
+            SearchBox sb = (SearchBox)FindName("ItemSearch");
+            if (sb.QueryText != "")
+            {
+                sb.QueryText = "";
+            }
+
+            prevLen = 0;
+            ShowItemCategs.Visibility = Windows.UI.Xaml.Visibility.Visible;
+            CategItemsPopup.IsOpen = false;
+
+            ItemsListView.ItemsSource = itemsListAll;
+            itemsList = itemsListAll;
+            itemsListOrg = itemsListAll;
+        }
+
+        private void CategItemsExitPClicked(object sender, RoutedEventArgs e)
+        {
+            string orient = ((ApplicationView.GetForCurrentView().Orientation).ToString());
+
+            ShowItemCategs.Visibility = Windows.UI.Xaml.Visibility.Visible;
+            if (orient == "Portrait")
+            {
+                if (CategItemsPopup.IsOpen)
+                {
+                    CategItemsPopup.IsOpen = false;
+                }
+            }
+
+        }
+
+        private void CategItemsPopupListView_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            // Guarded by IsOpen because closing the popup inside these handlers can raise further
+            // events; once closed they do nothing.
+            if (CategItemsPopup.IsOpen)
+            {
+                SearchBox sb = (SearchBox)FindName("ItemSearch");
+                if (sb.QueryText != "")
+                {
+                    sb.QueryText = "";
+                }
+
+                prevLen = 0;
+
+                ShowItemCategs.Visibility = Windows.UI.Xaml.Visibility.Visible;
+                CategItemsPopup.IsOpen = false;
+
+                var citpopup = e.ClickedItem;
+
+                // Same rule as the side panel: the category filter starts from all items and
+                // becomes the new base for searches.
+                itemsList = itemsListAll.Where(c => c.StpIteCat == ((ACIT)citpopup).CitCode).ToList();
+
+                ItemsListView.ItemsSource = itemsList;
+                itemsListOrg = itemsList;
+            }
+        }
+
+        private void CategItemsPopupListView_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (CategItemsPopup.IsOpen)
+            {
+                SearchBox sb = (SearchBox)FindName("ItemSearch");
+                if (sb.QueryText != "")
+                {
+                    sb.QueryText = "";
+                }
+
+                prevLen = 0;
+
+                ShowItemCategs.Visibility = Windows.UI.Xaml.Visibility.Visible;
+                // The popup is closed before the list is rebuilt, so the IsOpen guard blocks
+                // re-entry from selection changes during the rebuild.
+                CategItemsPopup.IsOpen = false;
+
+                var citpopup = CategItemsPopupListView.SelectedItem;
+
+                if (citpopup == null)
+                {
+                    ItemsListView.ItemsSource = itemsListAll;
+                    itemsList = itemsListAll;
+                    itemsListOrg = itemsListAll;
+                    return;
+                }
+
+                itemsList = itemsListAll.Where(c => c.StpIteCat == ((ACIT)citpopup).CitCode).ToList();
+
+                ItemsListView.ItemsSource = itemsList;
+                itemsListOrg = itemsList;
+
+            }
+        }
+
+        private void ShowItems_Click(object sender, RoutedEventArgs e)
+        {
+            SearchBox sb = (SearchBox)FindName("ItemSearch");
+            if (sb.QueryText != "")
+            {
+                sb.QueryText = "";
+            }
+
+            prevLen = 0;
+            RefreshCategItemsView();
+            ItemsListView.ItemsSource = itemsListAll;
+            itemsList = itemsListAll;
+            itemsListOrg = itemsListAll;
+        }
+    }
+}
