@@ -5,6 +5,8 @@ using Windows.ApplicationModel;
 using Windows.ApplicationModel.Activation;
 using Windows.Foundation;
 using Windows.Foundation.Collections;
+using Windows.Globalization.DateTimeFormatting;
+using Windows.Storage;
 using Windows.UI.ViewManagement;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;
@@ -15,12 +17,8 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Navigation;
 using SQLite;
 using SalesOrders.DataAccessLayer;
-using SalesOrders.DataAccessLayer.Models;
 using SalesOrders.Models;
-using SalesOrders.Pages;
-using SalesOrders.Services;
 using SalesOrders.ViewModels;
-using SalesOrders.Helpers.Utilities;
 
 // The Split App template is documented at http://go.microsoft.com/fwlink/?LinkId=234228
 
@@ -81,6 +79,10 @@ namespace SalesOrders
 
         public static string pPrintXXX { set; get; } // Print Document
 
+        public static DispatcherTimer timer;            // Clock of every page
+        public static DateTimeFormatter dateFormater;   // Clock date
+        public static DateTimeFormatter timeFormater;   // Clock time
+
 
         /// <summary>
         /// Initializes the singleton Application object.  This is the first line of authored code
@@ -99,11 +101,17 @@ namespace SalesOrders
         /// <param name="e">Details about the launch request and process.</param>
         protected override void OnLaunched(LaunchActivatedEventArgs e)
         {
+            SQLiteConnectionString.DBPath = System.IO.Path.Combine(ApplicationData.Current.LocalFolder.Path, "SalesOrders.sqlite");
+            SQLiteConnectionString.CreateTables();
+            timer = new DispatcherTimer();
+            dateFormater = new DateTimeFormatter("shortdate");
+            timeFormater = new DateTimeFormatter("longtime");
+
             // Create a Frame to act as the navigation context and navigate to the first page
             var rootFrame = new Frame();
             // Every launch opens the account page first, whatever the launch arguments ask for. A
             // failed navigation throws, because the window would otherwise have no page to show.
-            if (!rootFrame.Navigate(typeof(ChangeUserAccountPage)))
+            if (!rootFrame.Navigate(typeof(MainPage)))
             {
                 throw new Exception("Failed to create initial page");
             }

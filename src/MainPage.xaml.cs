@@ -1,4 +1,5 @@
-using JsonModels;
+using SalesOrders.Models.Json;
+using static SalesOrders.Models.Json.JsonModels;
 using SalesOrders.DataAccessLayer;
 using SalesOrders.Models;
 using System;

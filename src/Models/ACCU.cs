@@ -27,7 +27,7 @@ namespace SalesOrders.Models
         /// Non-unique index for lookups by description.
         /// </summary>
         [DataMember(Name = "CcuDescription")]
-        [Indexed("ACCU_2", 0, false)]
+        [Indexed("ACCU_2", 0)]
         [MaxLength(60)]
         public string CcuDescription { get; set; }
 

@@ -22,7 +22,7 @@ namespace SalesOrders.Models
         /// Non-unique index for lookups by description.
         /// </summary>
         [DataMember(Name = "CitDescription")]
-        [Indexed("ACIT_2", 0, false)]
+        [Indexed("ACIT_2", 0)]
         [MaxLength(60)]
         public string CitDescription { get; set; }
 

@@ -25,7 +25,7 @@ namespace SalesOrders.Models
         public string CUSSALESMAN { get; set; }
 
         [DataMember(Name = "CUSCODE")]
-        [Indexed("ACUK_1", 0, false)]
+        [Indexed("ACUK_1", 0)]
         [MaxLength(20)]
         public string CUSCODE { get; set; }
 

@@ -19,7 +19,7 @@ namespace SalesOrders.Models
         /// </summary>
         [DataMember(Name = "CusDromologio")]
         [MaxLength(11)]
-        [Indexed("ACUS_2", 0, false)]
+        [Indexed("ACUS_2", 0)]
         public string CusDromologio { get; set; }
 
 
@@ -63,7 +63,7 @@ namespace SalesOrders.Models
         public decimal CusYpoloipo { get; set; }
 
         [DataMember(Name = "CusTimok")]
-        [Indexed("ACUS_4", 0, false )]
+        [Indexed("ACUS_4", 0)]
         [MaxLength(10)]
         public string CusTimok { get; set; }
 
@@ -72,7 +72,7 @@ namespace SalesOrders.Models
         /// Length 11 matches ACCU.CcuCode.
         /// </summary>
         [DataMember(Name = "CusCat")]
-        [Indexed("ACUS_3", 0, false)]
+        [Indexed("ACUS_3", 0)]
         [MaxLength(11)]
         public string CusCat { get; set; }
 
@@ -87,7 +87,7 @@ namespace SalesOrders.Models
 
         [DataMember(Name = "IsActive")]
         [MaxLength(6)]
-        [Indexed("ACUS_6", 0, false)]
+        [Indexed("ACUS_6", 0)]
         public string IsActive { get; set; }
 
 
@@ -96,7 +96,7 @@ namespace SalesOrders.Models
         /// Not read from JSON, so it stays null unless it is filled locally before storing. The
         /// length 314 is 50 + 9 + 255, the lengths of description, AFM and address.
         /// </summary>
-        [Indexed("ACUS_5", 0, false)]
+        [Indexed("ACUS_5", 0)]
         [MaxLength(314)]
         [IgnoreDataMember]
         public string CusDescriptionAfmAddress { get; set; }

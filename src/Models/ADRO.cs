@@ -28,7 +28,7 @@ namespace SalesOrders.Models
         /// </summary>
         [DataMember(Name = "DroDescription")]
         [MaxLength(60)]
-        [Indexed("ADRO_2", 0, false)]
+        [Indexed("ADRO_2", 0)]
         public string DroDescription { get; set; }
 
 

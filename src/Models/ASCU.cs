@@ -14,14 +14,14 @@ namespace SalesOrders.Models
         /// Separate non-unique indexes allow lookups by customer or by item.
         /// </summary>
         [DataMember(Name = "CusCode")]
-        [Indexed("ASCU_1", 0, false)]
+        [Indexed("ASCU_1", 0)]
         [MaxLength(20)]
         public string CusCode { get; set; }
 
 
         [DataMember(Name = "IteCode")]
         [MaxLength(4000)]
-        [Indexed("ASCU_2", 0, false)]
+        [Indexed("ASCU_2", 0)]
         public string IteCode { get; set; }
 
         [DataMember(Name = "UnixTime")]

@@ -23,7 +23,7 @@ namespace SalesOrders.Models
         /// Non-unique index, so a customer can have many rows.
         /// </summary>
         [DataMember(Name = "CUSCODE")]
-        [Indexed("AYPAR_1", 0, false)]
+        [Indexed("AYPAR_1", 0)]
         [MaxLength(20)]
         public string CUSCODE { get; set; }
 

@@ -17,7 +17,6 @@ using Windows.UI.Xaml.Navigation;
 using Windows.UI.Xaml.Automation;
 using Windows.UI.StartScreen;
 using Windows.Storage;
-using Windows.Phone.UI.Input;
 using Windows.UI.Popups;
 using SalesOrders.Models;
 using SalesOrders.ViewModels;

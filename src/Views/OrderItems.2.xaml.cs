@@ -1,7 +1,4 @@
-using SalesOrders.API;
-using SalesOrders.Common;
 using SalesOrders.Models;
-using SalesOrders.Resources;
 using SalesOrders.ViewModels;
 using System;
 using System.Linq;

@@ -12,7 +12,6 @@ using Windows.UI.Popups;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Navigation;
 using Windows.Web.Http;
-using SalesOrders.Common;
 using SalesOrders.Models;
 using SalesOrders.ViewModels;
 using Windows.Storage;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using SalesOrders.Models;
-using SalesOrders.Common;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml;

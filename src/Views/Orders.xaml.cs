@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using SalesOrders.DataAccessLayer;
+using SalesOrders.Models.Json;
 using SalesOrders.Models;
 using SalesOrders.ViewModels;
 using Windows.Storage;
