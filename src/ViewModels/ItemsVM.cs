@@ -150,7 +150,7 @@ namespace SalesOrders.ViewModels
                     if (WhereIn != hitem.TliIteCode)
                     {
                         commandText = "Update ASTP Set UnitPrice = ?, UnitsA = ?, UnitsB = ?, TotalPrice = ?, DiscountA = ?, DiscountB = ?, FinalPrice = ?, TliAutoNumber = ?, LineRemark = ?, QtyFreeA = ?, QtyFreeB = ? Where StpIteCode = ?";
-                        conn.Execute(commandText, hitem.TliPrice, hitem.TliPosotitaA, hitem.TliPosotitaB, hitem.TliKAjia, hitem.TliEkptosiPerCent, hitem.TliEkptosi2, hitem.TliAjia, hitem.TliAutoNumber, hitem.TliLineRemark, hitem.TliPosotitaFreeA, hitem.TliPosotitaFreeB, hitem.TliIteCode);
+                        conn.Execute(commandText, hitem.TliPrice, hitem.TliPosotitaA, hitem.TliPosotitaB, hitem.TliAjia, hitem.TliEkptosiPerCent, hitem.TliEkptosi2, hitem.TliKAjia, hitem.TliAutoNumber, hitem.TliLineRemark, hitem.TliPosotitaFreeA, hitem.TliPosotitaFreeB, hitem.TliIteCode);
                     }
                     WhereIn = hitem.TliIteCode;
                 }
@@ -210,7 +210,7 @@ namespace SalesOrders.ViewModels
                         {
                             commandText = "Update OITMP Set TliPrice = IfNull(?, 0), TliPosotitaA = IfNull(?, 0), TliPosotitaB = IfNull(?, 0), TliKAjia = IfNull(?, 0), TliEkptosiPerCent = IfNull(?, 0), TliEkptosi2 = IfNull(?, 0), TliAjia = IfNull(?, 0), TliLineRemark = ?, TliPosotitaFreeA = IfNull(?, 0), TliPosotitaFreeB = IfNull(?, 0), TliMonadaFreeA = IfNull(?, 0), TliMonadaFreeB = IfNull(?, 0) Where TliAutoNumber = ?";
 
-                            conn.Execute(commandText, item.UnitPrice, item.UnitsA, item.UnitsB, item.TotalPrice, item.DiscountA, item.DiscountB, item.FinalPrice, item.LineRemark, item.QtyFreeA, item.QtyFreeB, item.StpMonadaFreeA, item.StpMonadaFreeB, item.TliAutoNumber);
+                            conn.Execute(commandText, item.UnitPrice, item.UnitsA, item.UnitsB, item.FinalPrice, item.DiscountA, item.DiscountB, item.TotalPrice, item.LineRemark, item.QtyFreeA, item.QtyFreeB, item.StpMonadaFreeA, item.StpMonadaFreeB, item.TliAutoNumber);
                         }
                         else
                         {

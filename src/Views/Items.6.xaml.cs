@@ -33,14 +33,14 @@ namespace SalesOrders.Views
         public static List<SalesOrders.Models.ASTP> itemsList = null;
 
         /// <summary>
-        /// Validates one order-line field when it loses focus; fieldName is the x:Name of the box
+        /// Validates one order-line field as its text changes; fieldName is the x:Name of the box
         /// to check inside the sender's parent grid. Numbers only; each discount at most 100; the
         /// two discounts together at most 100; discount B needs a non-zero discount A below 100. On
         /// a rejected value the user is warned and the field is emptied.
         /// </summary>
-        private async void TextBox_Fields_LostFocus(object sender, string fieldName)
+        private async void textbox_Validation(object sender, string fieldName)
         {
-            // While holding is set, focus changes are ignored, so no validation or dialog runs.
+            // While holding is set, text changes are ignored, so no validation or dialog runs.
             if (holding)
                 return;
 

@@ -4,10 +4,12 @@ using SalesOrders.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Windows.Foundation;
 using Windows.UI;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
+using Windows.UI.Xaml.Navigation;
 using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Controls.Primitives;
 using Windows.UI.ViewManagement;
@@ -17,6 +19,197 @@ namespace SalesOrders.Views
 {
     public sealed partial class Items : Page
     {
+        private ObjectPool<ItemsVM> iteOP = new ObjectPool<ItemsVM>(() => { return new ItemsVM(); });
+
+        private ItemsVM itemsVM;
+
+        private ObjectPool<CategItemsVM> citOP = new ObjectPool<CategItemsVM>(() => { return new CategItemsVM(); });
+
+        private CategItemsVM categitemsVM;
+
+        private ObjectPool<OrderItemsVM> ordiOP = new ObjectPool<OrderItemsVM>(() => { return new OrderItemsVM(); });
+
+        private OrderItemsVM orderitemsVM;
+
+        private ObjectPool<CustomersVM> cusOP = new ObjectPool<CustomersVM>(() => { return new CustomersVM(); });
+
+        private CustomersVM customersVM;
+
+        private ObjectPool<OrdersVM> ordOP = new ObjectPool<OrdersVM>(() => { return new OrdersVM(); });
+
+        private OrdersVM ordersVM;
+
+        private ObjectPool<ParametersVM> parOP = new ObjectPool<ParametersVM>(() => { return new ParametersVM(); });
+
+        private ParametersVM parametersVM;
+
+        private ObjectPool<SortingModel> sortOP = new ObjectPool<SortingModel>(() => { return new SortingModel(); });
+
+        private SortingModel sortingVM;
+
+        private List<ASTP> itemsListAll;
+        private List<ASTP> itemsListOrg;
+        private List<OITMP> neworderitemsList;
+        private List<ACIT> categitemsList;
+        private List<ACIT> categitemspopupList;
+        private List<SortingModel> sortingItems;
+        private ACUS CustInformation;
+        private OTMP MyOrder;
+        private APAR ParamInfo;
+        private ASTP ItemInfo;
+        private Grid grid;
+        private Point initialPosition;
+        object cit;
+        private bool holding;
+
+        private DispatcherTimer InputTimer = new DispatcherTimer();
+        private int TimerTick;
+        private int prevLen;
+        private string Query_Text;
+
+        public Items()
+        {
+            this.InitializeComponent();
+
+            InputTimer.Interval = TimeSpan.FromMilliseconds(100);
+            InputTimer.Tick += InputTimer_Tick;
+        }
+
+        private void OnManipulationStarted(object sender, ManipulationStartedRoutedEventArgs e)
+        {
+            initialPosition = e.Position;
+        }
+
+        private void OnManipulationCompleted(object sender, ManipulationCompletedRoutedEventArgs e)
+        {
+            if (initialPosition.X - e.Position.X >= 500)
+            {
+                GoBack_Click(sender, null);
+            }
+        }
+
+        private void timer_Tick(object sender, object e)
+        {
+            curdate.Text = App.dateFormater.Format(DateTime.Now) + "   " + App.timeFormater.Format(DateTime.Now);
+        }
+
+        /// <summary>
+        /// The parameter is "cusCode^ThrAutonumber^flag": flag "0" (add items) lists all items, "1"
+        /// (propose items) lists the customer's items, as Propose_Click does.
+        /// </summary>
+        protected override void OnNavigatedTo(NavigationEventArgs e)
+        {
+            itemsVM = iteOP.GetObject();
+            categitemsVM = citOP.GetObject();
+            orderitemsVM = ordiOP.GetObject();
+            customersVM = cusOP.GetObject();
+            ordersVM = ordOP.GetObject();
+            parametersVM = parOP.GetObject();
+            sortingVM = sortOP.GetObject();
+
+            App.timer.Tick += timer_Tick;
+            App.timer.Interval = TimeSpan.FromSeconds(1);
+            App.timer.Start();
+
+            string[] param = ((string)e.Parameter).Split('^');
+
+            CustInformation = customersVM.GetCustomer(param[0]);
+            MyOrder = ordersVM.GetOrder(Convert.ToInt32(param[1]));
+            ParamInfo = parametersVM.GetParameters();
+            neworderitemsList = orderitemsVM.GetOrderItemsByOrd(MyOrder.ThrAutonumber);
+            sortingItems = sortingVM.getSorting("items");
+
+            itemsListAll = App.itemsListAll;
+
+            if (param[2] == "1")
+            {
+                itemsList = itemsVM.GetItemsByCus(CustInformation.CusCode);
+            }
+            else
+            {
+                itemsList = itemsListAll;
+            }
+            itemsListOrg = itemsList;
+            ItemsListView.ItemsSource = itemsList;
+
+            RefreshCategItemsView();
+        }
+
+        protected override void OnNavigatedFrom(NavigationEventArgs e)
+        {
+            App.timer.Stop();
+            App.timer.Tick -= timer_Tick;
+            InputTimer.Stop();
+
+            iteOP.PutObject(itemsVM);
+            citOP.PutObject(categitemsVM);
+            ordiOP.PutObject(orderitemsVM);
+            cusOP.PutObject(customersVM);
+            ordOP.PutObject(ordersVM);
+            parOP.PutObject(parametersVM);
+            sortOP.PutObject(sortingVM);
+        }
+
+        /// <summary>
+        /// Counts 100 ms ticks; each keystroke sets TimerTick back to 0, so the list is filtered
+        /// with fo only after half a second without typing.
+        /// </summary>
+        private void InputTimer_Tick(object sender, object e)
+        {
+            TimerTick++;
+
+            if (TimerTick >= 5)
+            {
+                InputTimer.Stop();
+                TimerTick = 0;
+
+                itemsList = itemsList.Where(fo).ToList();
+                ItemsListView.ItemsSource = itemsList;
+            }
+        }
+
+        private void ItemSearchBox_QueryChanged(SearchBox sender, SearchBoxQueryChangedEventArgs args)
+        {
+            TimerTick = 0;
+
+            if (args.QueryText.Length < prevLen)
+            {
+                itemsList = itemsListOrg;
+            }
+
+            if (args.QueryText.Length > 0)
+            {
+                Query_Text = args.QueryText;
+                InputTimer.Start();
+            }
+
+            prevLen = args.QueryText.Length;
+        }
+
+        /// <summary>
+        /// Walks the visual tree under parent and returns the first element of type T whose Name is
+        /// name, or null.
+        /// </summary>
+        private T FindChild<T>(DependencyObject parent, string name) where T : DependencyObject
+        {
+            if (parent == null) return null;
+
+            for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parent); i++)
+            {
+                var child = VisualTreeHelper.GetChild(parent, i);
+
+                if (child is T && child is FrameworkElement && ((FrameworkElement)child).Name == name)
+                {
+                    return (T)child;
+                }
+
+                T found = FindChild<T>(child, name);
+                if (found != null) return found;
+            }
+
+            return null;
+        }
+
         private void ItemSearch_QuerySubmitted(SearchBox sender, SearchBoxQuerySubmittedEventArgs args)
         {
             if (CategItemsPopup.IsOpen) { CategItemsPopup.IsOpen = false; }
@@ -341,7 +534,7 @@ namespace SalesOrders.Views
                 // Case-insensitive substring match on category name; it always filters the full
                 // categitemsList, so typing and deleting never loses categories.
                 CategItemsListView.ItemsSource =
-                    categitemsList.Where(c => c.CitName.ToUpper().Contains(args.QueryText.ToUpper())).ToList();
+                    categitemsList.Where(c => c.CitDescription.ToUpper().Contains(args.QueryText.ToUpper())).ToList();
             }
         }
 
@@ -488,7 +681,7 @@ namespace SalesOrders.Views
             if ((args.QueryText != null))
             {
                 CategItemsPopupListView.ItemsSource =
-                    categitemspopupList.Where(c => c.CitName.ToUpper().Contains(args.QueryText.ToUpper())).ToList();
+                    categitemspopupList.Where(c => c.CitDescription.ToUpper().Contains(args.QueryText.ToUpper())).ToList();
             }
 
         }

@@ -287,7 +287,7 @@ namespace SalesOrders.Views
         }
 
         /// <summary>
-        /// Remarks still open in the popup are stored before sending, so the order carries the
+        /// Remarks still open in the popup are stored before saving, so the order carries the
         /// latest text.
         /// </summary>
         private void Save_Click(object sender, Windows.UI.Xaml.RoutedEventArgs e)
@@ -297,191 +297,7 @@ namespace SalesOrders.Views
                 MyOrder.ThrRemark = remarks.Text.Replace("'", "`");
                 orderitemsVM.UpdateOrderRemark(MyOrder);
             }
-            Save_Order();
-        }
-
-        /// <summary>
-        /// Sends the order, its lines and its payment terms to the back-office server, then reports
-        /// the outcome and goes back. strTemp stays null only when every connection check passes.
-        /// Otherwise it holds the error text that is reported instead of the server reply.
-        /// </summary>
-        public async void Save_Order()
-        {
-            if (MyOrder != null)
-            {
-                // The status is set to 2 before any checks, so the in-memory order changes even
-                // when sending is skipped.
-                MyOrder.ThrStatus = 2;
-                string strTemp = null;
-
-                var headerResults = ((await local.ExecuteQueryAsync<Companies>("select * from COMPANIES limit :value1", new Dictionary<string, object>() { { "value1", 1 } })));
-                // Only the first company row is used. First throws when the table is empty.
-                var CompanyHeader = headerResults.First();
-
-                int Comp_Id = CompanyHeader.Id;
-
-                string strBackOff = CompanyHeader.BackOffice;
-
-                string strRotate = "false";
-                if(CompanyHeader.Rotate == 1)
-                {
-                    strRotate = "true";
-                }
-
-                string serverURL;
-                // Interface type 6 is the IANA code for Ethernet-class adapters. When that holds
-                // and Rotate is 1, URL1 replaces URL.
-                if (strRotate == "true" && NetworkInformation.GetInternetConnectionProfile().NetworkAdapter.IanaInterfaceType == 6)
-                {
-                    serverURL = CompanyHeader.URL1;
-                }
-                else
-                {
-                    serverURL = CompanyHeader.URL;
-                }
-
-                // On this branch, CheckInternetConnection is skipped. Only the data-plan limits
-                // are checked.
-                if (NetworkInformation.GetInternetConnectionProfile().NetworkAdapter.IanaInterfaceType == 6 && Cellular != null)
-                {
-                    // A null transfer size is treated as a faulty data agent, and the send is
-                    // blocked.
-                    if (Cellular.GetCurrentDataPlanStatus().MaxTransferSizeInMegabytes == null)
-                    {
-                        await dialogBox("Παρουσιάστηκε πρόβλημα με τον 3G/4G Agent. Ελέγξτε αν είναι ενεργοποιημένος ο Α/Δ (Ροζ). Αν ναι απενεργοποιήστε τον και επανεκκινήστε την εφαρμογή");
-
-                        strTemp = "Error 3G/4G Agent";
-                    }
-                    else if (Cellular.GetCurrentDataPlanStatus().MaxTransferSizeInMegabytes <= 5)
-                    {
-                        await dialogBox("Έχετε " + Cellular.GetCurrentDataPlanStatus().MaxTransferSizeInMegabytes + "Mb διαθέσιμα για χρήση, επικοινωνήστε με τον διαχειριστή σας για την ανανέωση του πακέτου δεδομένων.");
-
-                        strTemp = "Error MaxTransferSize";
-                    }
-                    else
-                    {
-                        if (Cellular.GetCurrentDataPlanStatus().DataLimitInMegabytes != null)
-                        {
-                            // Sending is refused when less than 5 MB of the plan remains. For
-                            // example, a 1000 MB limit with 996 MB used leaves 4 MB.
-                            if (Cellular.GetCurrentDataPlanStatus().DataLimitInMegabytes - Cellular.GetCurrentDataPlanStatus().DataPlanUsage.MegabytesUsed < 5)
-                            {
-                                await dialogBox("Έχετε " + (Cellular.GetCurrentDataPlanStatus().DataLimitInMegabytes - Cellular.GetCurrentDataPlanStatus().DataPlanUsage.MegabytesUsed) + "Mb διαθέσιμα για χρήση, επικοινωνήστε με τον διαχειριστή σας για την ανανέωση του πακέτου δεδομένων.");
-
-                                strTemp = "Error DataLimit";
-                            }
-                        }
-                    }
-                }
-                else
-                { 
-                    strTemp = await orderitemsVM.CheckInternetConnection(); 
-                }
-
-                // The request is made only when every check above left strTemp null.
-                if (strTemp == null) 
-                {
-                    try
-                    {
-                        // Input is disabled while the request runs. Both the success path and the
-                        // catch re-enable it.
-                        MyGrid.IsHitTestVisible = false;
-                        OrdItemsBottomPanel.IsHitTestVisible = false;
-                        progress.IsActive = true;
-
-                        SalesOrders2 salesOrders = new SalesOrders2();
-
-                        var results = await local.QueryAsync<Settings>("select * from SETTINGS limit :value1", new Dictionary<string, object>() { { "value1", 1 } });
-                        Settings Settings = results.First();
-
-
-                        // This fixed version string is sent with each order.
-                        salesOrders.Version = "1.0.0.2";
-                        salesOrders.UserName = Settings.UserName;
-                        salesOrders.Pass = Settings.Pass;
-                        salesOrders.Syskwd = Settings.SysKwd;
-                        salesOrders.regid = Comp_Id.ToString();
-                        salesOrders.Order = MyOrder;
-                        salesOrders.OrderItems = orderitemsList;
-
-                        List<SalesOrderPayment2> orderPayments = new List<SalesOrderPayment2>();
-                        List<Thirdparties> OrderPayment = salesVM.OrderPaymentList.ToList();
-
-                        if (OrderPayment != null)
-                        {
-                            for (int i = 0; i < OrderPayment.Count; i++)
-                            {
-                                // This regroups the payment list by ThrAutonumber for every entry.
-                                // Entries that share a number are therefore added once per member
-                                // of their group.
-                                List<Thirdparties> Order = OrderPayment.Where(n => n.ThrAutonumber == OrderPayment[i].ThrAutonumber).ToList();
-                                if (Order != null)
-                                {
-                                    for (int k = 0; k < Order.Count; k++)
-                                    {
-                                        // Payment rows without ThrPirto are left out of the
-                                        // request.
-                                        if(Order[k].ThrPirto != null)
-                                        { 
-                                            SalesOrderPayment2 salesOrder = new SalesOrderPayment2();
-                                            salesOrder.ThrAutonumber = Order[k].ThrAutonumber;
-                                            salesOrder.ThrCode = Order[k].ThrCode;
-                                            salesOrder.ThrPirto = Order[k].ThrPirto;
-                                            // Every payment row is tagged with the order's print
-                                            // number.
-                                            salesOrder.SerialNumber = MyOrder.ThrOrderPrint;
-                                            if(Order[k].ThrPayableDate != null) salesOrder.ThrPayableDate = Convert.ToDateTime(Order[k].ThrPayableDate);
-                                            orderPayments.Add(salesOrder);
-                                        }
-
-                                    }
-                                }
-
-                            }
-                        }
-                        salesOrders.OrderPayment = orderPayments;
-
-
-                        HttpClient client = new HttpClient();
-                        // The send is cancelled after 40 seconds. The cancellation lands in the
-                        // catch below, like any other failure.
-                        CancellationTokenSource timeout = new CancellationTokenSource(new TimeSpan(0, 0, 40));
-                        Uri requestUri = new Uri(String.Format(serverURL + "/salesOrders/" + strBackOff));
-
-                        MemoryStream stream1 = new MemoryStream();
-                        DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(SalesOrders2));
-                        ser.WriteObject(stream1, salesOrders);
-                        // The stream is rewound so the reader gets the JSON just written.
-                        stream1.Position = 0;
-                        StreamReader sr = new StreamReader(stream1);
-
-                        HttpResponseMessage httpResponse = await client.PostAsync(requestUri, new HttpStringContent(sr.ReadToEnd(), Windows.Storage.Streams.UnicodeEncoding.Utf8, "application/json")).AsTask(timeout.Token);
-                        // The raw response body becomes the result that is reported.
-                        strTemp = await httpResponse.Content.ReadAsStringAsync();
-
-                        MyGrid.IsHitTestVisible = true;
-                        OrdItemsBottomPanel.IsHitTestVisible = true;
-                        progress.IsActive = false;
-                    }
-                    catch
-                    {
-                        await dialogBox("Πρόβλημα στην σύνδεση με τον web server. Δοκιμάστε ξανά αργότερα.");
-                        MyGrid.IsHitTestVisible = true;
-                        OrdItemsBottomPanel.IsHitTestVisible = true;
-                        progress.IsActive = false;
-                    }
-                }
-
-                // The result is reported as "orderPrint|result" to the app connection whether the
-                // send succeeded, failed or was skipped. The send is not awaited.
-                ValueSet valueSet = new ValueSet();
-                valueSet.Add("Command", "Send_Orders");
-                valueSet.Add("Values", MyOrder.ThrOrderPrint + '|' + strTemp);
-                App.Connection.SendMessageAsync(valueSet);
-
-                // The page always navigates back, even after an error.
-                GoBackNow();
-            }
+            SavePopupButton(sender, e);
         }
 
         private void GoBack_Click(object sender, Windows.UI.Xaml.RoutedEventArgs e)
@@ -490,15 +306,11 @@ namespace SalesOrders.Views
         }
 
         /// <summary>
-        /// Clears the page's filters and popups, saving open remarks first. On an interface of type
-        /// 6 it then refreshes the suggested-items count. That refresh never navigates, despite the
-        /// method's name.
+        /// Closes the page's popups, saving open remarks first, then hands on to Button_Tapped, which
+        /// asks to save unsaved changes and goes back.
         /// </summary>
-        public async void GoBackNow()
+        public void GoBackNow()
         {
-            itemsVM.SelectCustIteMap("");
-            OrderIteMapList.Clear();
-
             if (OrdItemsSortPopup.IsOpen)
             {
                 OrdItemsSortPopup.IsOpen = false;
@@ -522,57 +334,7 @@ namespace SalesOrders.Views
                 OrdRemarksPopup.IsOpen = false;
             }
 
-            itemsVM.SelectSortItems("");
-            itemsVM.SelectSortId("");
-
-            if (NetworkInformation.GetInternetConnectionProfile().NetworkAdapter.IanaInterfaceType == 6)
-            {
-                try
-                {
-                    // Input is locked during the request and unlocked on both success and failure.
-                    MyGrid.IsHitTestVisible = false;
-                    progress.IsActive = true;
-
-                    vepassParam vepassParams = new vepassParam();
-                    vepassParams.Trigger = "getSuggItemsAnalysisCount";
-                    vepassParams.RegID = settingsVM.RegID;
-                    vepassParams.CustAutonumber = customersVM.CustAutonumber;
-                    vepassParams.Analysis1 = customersVM.CustAnal1;
-
-                    // First throws when SETTINGS is empty. The catch then silently skips the
-                    // refresh.
-                    var results = await local.QueryAsync<Settings>("select * from SETTINGS limit :value1", new Dictionary<string, object>() { { "value1", 1 } });
-                    Settings Settings = results.First();
-
-                    HttpClient client2 = new HttpClient();
-                    // This request gets a 30-second limit.
-                    CancellationTokenSource timeout2 = new CancellationTokenSource(new TimeSpan(0, 0, 30));
-                    Uri requestUri2 = new Uri(String.Format(Settings.URL2 + "/VEPassSvc.svc/Request/" + Settings.BackOffice));
-
-                    MemoryStream stream2 = new MemoryStream();
-                    DataContractJsonSerializer ser2 = new DataContractJsonSerializer(typeof(vepassParam));
-                    ser2.WriteObject(stream2, vepassParams);
-                    stream2.Position = 0;
-                    StreamReader sr2 = new StreamReader(stream2);
-
-                    HttpResponseMessage httpResponse2 = await client2.PostAsync(requestUri2, new HttpStringContent(sr2.ReadToEnd(), Windows.Storage.Streams.UnicodeEncoding.Utf8, "application/json")).AsTask(timeout2.Token);
-                    var response2 = await httpResponse2.Content.ReadAsStringAsync();
-                    deSerialize des2 = new deSerialize();
-                    var deserialized2 = des2.ReadToObject<List<ReturnValue>>(response2);
-
-                    // The count is read from the first returned entry. An empty list throws and is
-                    // swallowed by the catch, leaving the count unchanged.
-                    if(deserialized2 != null) orderitemsVM.UpdateSuggItemsAnalysisCount(Convert.ToInt32(deserialized2[0].Message));
-
-                    MyGrid.IsHitTestVisible = true;
-                    progress.IsActive = false;
-                }
-                catch
-                {
-                    MyGrid.IsHitTestVisible = true;
-                    progress.IsActive = false;
-                }
-            }
+            Button_Tapped(this, null);
         }
     }
 }

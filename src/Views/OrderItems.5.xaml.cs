@@ -28,11 +28,11 @@ namespace SalesOrders.Views
     public sealed partial class OrderItems : Page
     {
         /// <summary>
-        /// Validates one line-item field when a TextBox tied to an order line gets focus. The
+        /// Validates one line-item field when a TextBox tied to an order line changes. The
         /// TextBox's Tag holds the line's TliAutoNumber, and fieldName names the sibling field to
         /// check in the same Grid. On an invalid value it shows a dialog, then resets the field.
         /// </summary>
-        private async void fldGotFocus(object sender, string fieldName)
+        private async void textbox_Validation(object sender, string fieldName)
         {
             // Checks are skipped while holding is set, or when the Save button is hidden. Without
             // this, dialogs would fire while the page is not editable.

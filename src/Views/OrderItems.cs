@@ -85,7 +85,7 @@ namespace SalesOrders.Views
             case 10:
                 {
                     global::Windows.UI.Xaml.Controls.Primitives.ButtonBase element10 = (global::Windows.UI.Xaml.Controls.Primitives.ButtonBase)target;
-                    ((global::Windows.UI.Xaml.Controls.Primitives.ButtonBase)element10).Click += this.OrderItemCopy_Click;
+                    ((global::Windows.UI.Xaml.Controls.Primitives.ButtonBase)element10).Click += this.OrdrColorCopy_Click;
                 }
                 break;
             case 11:
@@ -291,7 +291,7 @@ namespace SalesOrders.Views
             case 35:
                 {
                     global::Windows.UI.Xaml.Controls.Primitives.ButtonBase element49 = (global::Windows.UI.Xaml.Controls.Primitives.ButtonBase)target;
-                    ((global::Windows.UI.Xaml.Controls.Primitives.ButtonBase)element49).Click += this.TrigSale_Click;
+                    ((global::Windows.UI.Xaml.Controls.Primitives.ButtonBase)element49).Click += this.OrdrColorAdd_Click;
                 }
                 break;
             }

@@ -19,6 +19,142 @@ namespace SalesOrders.Views
 {
     public sealed partial class OrderItems : Page
     {
+        private ObjectPool<CustomersVM> cusOP = new ObjectPool<CustomersVM>(() => { return new CustomersVM(); });
+
+        private CustomersVM customersVM;
+
+        private ObjectPool<OrdersVM> ordOP = new ObjectPool<OrdersVM>(() => { return new OrdersVM(); });
+
+        private OrdersVM ordersVM;
+
+        private ObjectPool<ItemsVM> iteOP = new ObjectPool<ItemsVM>(() => { return new ItemsVM(); });
+
+        private ItemsVM itemsVM;
+
+        private ObjectPool<OrderItemsVM> ordiOP = new ObjectPool<OrderItemsVM>(() => { return new OrderItemsVM(); });
+
+        private OrderItemsVM orderitemsVM;
+
+        private ObjectPool<ParastatikaVM> parOP = new ObjectPool<ParastatikaVM>(() => { return new ParastatikaVM(); });
+
+        private ParastatikaVM parastatikaVM;
+
+        private ObjectPool<TropPliromisVM> tropOP = new ObjectPool<TropPliromisVM>(() => { return new TropPliromisVM(); });
+
+        private TropPliromisVM troppliromisVM;
+
+        private ObjectPool<ParametersVM> paramOP = new ObjectPool<ParametersVM>(() => { return new ParametersVM(); });
+
+        private ParametersVM parametersVM;
+
+        private ObjectPool<SortingModel> sortOP = new ObjectPool<SortingModel>(() => { return new SortingModel(); });
+
+        private SortingModel sortingVM;
+
+        private OTMP MyOrder;
+        private List<OITMP> orderitemsList;
+        private List<SortingModel> sortingOrderItems;
+        private ACUS CustomerInfo;
+        private ASTP ItemInfo;
+        private APAR ParamInfo;
+        private Point initialPosition;
+        private Grid grid;
+        private object deleteSender;
+
+        private string cusCode = string.Empty;
+        private bool holding = false;
+        private bool ord_needs_save = false;
+
+        public OrderItems()
+        {
+            this.InitializeComponent();
+        }
+
+        private void OnManipulationStarted(object sender, ManipulationStartedRoutedEventArgs e)
+        {
+            initialPosition = e.Position;
+        }
+
+        /// <summary>
+        /// A leftward swipe of at least 500 pixels goes back the way GoBack_Click does.
+        /// </summary>
+        private void OnManipulationCompleted(object sender, ManipulationCompletedRoutedEventArgs e)
+        {
+            if (initialPosition.X - e.Position.X >= 500)
+            {
+                GoBackNow();
+            }
+        }
+
+        private void timer_Tick(object sender, object e)
+        {
+            curdate.Text = App.dateFormater.Format(DateTime.Now) + "   " + App.timeFormater.Format(DateTime.Now);
+        }
+
+        /// <summary>
+        /// The parameter is the order's ThrAutonumber as text. Orders has already put that order
+        /// into OTMP and OITMP (CopyOrderToTmp or CreateOrder), and Items comes back here with the
+        /// same parameter, so the order is read again from there each time.
+        /// </summary>
+        protected override void OnNavigatedTo(NavigationEventArgs e)
+        {
+            customersVM = cusOP.GetObject();
+            ordersVM = ordOP.GetObject();
+            itemsVM = iteOP.GetObject();
+            orderitemsVM = ordiOP.GetObject();
+            parastatikaVM = parOP.GetObject();
+            troppliromisVM = tropOP.GetObject();
+            parametersVM = paramOP.GetObject();
+            sortingVM = sortOP.GetObject();
+
+            App.timer.Tick += timer_Tick;
+            App.timer.Interval = TimeSpan.FromSeconds(1);
+            App.timer.Start();
+
+            MyOrder = ordersVM.GetOrder(Convert.ToInt32(e.Parameter as string));
+            ParamInfo = parametersVM.GetParameters();
+            sortingOrderItems = sortingVM.getSorting("orderitems");
+
+            RefreshOrderItemsView();
+        }
+
+        protected override void OnNavigatedFrom(NavigationEventArgs e)
+        {
+            App.timer.Stop();
+            App.timer.Tick -= timer_Tick;
+
+            cusOP.PutObject(customersVM);
+            ordOP.PutObject(ordersVM);
+            iteOP.PutObject(itemsVM);
+            ordiOP.PutObject(orderitemsVM);
+            parOP.PutObject(parastatikaVM);
+            tropOP.PutObject(troppliromisVM);
+            paramOP.PutObject(parametersVM);
+            sortOP.PutObject(sortingVM);
+        }
+
+        private void SortOrdItemList_Click(object sender, RoutedEventArgs e)
+        {
+            if (ParastPopup.IsOpen) { ParastPopup.IsOpen = false; }
+
+            if (TropPlirPopup.IsOpen) { TropPlirPopup.IsOpen = false; }
+
+            if (OrdRemarksPopup.IsOpen) { OrdRemarksPopup.IsOpen = false; }
+
+            if (!OrdItemsSortPopup.IsOpen)
+            {
+                OrdItemsSortPopup.IsOpen = true;
+            }
+        }
+
+        private void OrdItemsSortListView_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            if (OrdItemsSortPopup.IsOpen)
+            {
+                OrdItemsSortPopup.IsOpen = false;
+            }
+        }
+
         /// <summary>
         /// The sort popup's list is bound each time it loads, so it always shows the current
         /// sortingOrderItems.
@@ -287,18 +423,6 @@ namespace SalesOrders.Views
             }
         }
 
-        private async void TrigSale_Click(object sender, RoutedEventArgs e)
-        {
-            // The AppFolder container is created if it does not exist. Its values are written
-            // before navigation so they are already in local settings when the next page runs.
-            ApplicationDataContainer localSettings = Windows.Storage.ApplicationData.Current.LocalSettings;
-            ApplicationDataContainer appFoldersettings = localSettings.CreateContainer("AppFolder", Windows.Storage.ApplicationDataCreateDisposition.Always);
-            appFoldersettings.Values["appFolder"] = appFolder;
-            appFoldersettings.Values["appFolderFullName"] = appFolderFullName;
-
-            this.Frame.Navigate(typeof(SupColl));
-        }
-
         private void OrdItemsListView_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (OrdItemsSortPopup.IsOpen)
@@ -424,116 +548,38 @@ namespace SalesOrders.Views
             return childList;
         }
 
-        private async void OrderItemCopy_Click(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// Depth-first search of the visual tree for the first element of type childItem whose
+        /// Name is name. A null parent, or no match, yields null.
+        /// </summary>
+        private childItem FindChild<childItem>(DependencyObject parent, string name)
+          where childItem : FrameworkElement
         {
-            grid = (Grid)((Button)sender).Parent;
-            int tliAutoNumber = Convert.ToInt32(((Button)sender).Tag.ToString());
-            OITMP orderItem = orderitemsList.First(p => p.TliAutoNumber == tliAutoNumber);
+            if (parent == null) return null;
 
-            if (grid != null && orderItem != null)
+            for (int i = 0; i < Windows.UI.Xaml.Media.VisualTreeHelper.GetChildrenCount(parent); i++)
             {
-                if (MyOrder.ThrOrderNo == null)
+                var child = Windows.UI.Xaml.Media.VisualTreeHelper.GetChild(parent, i);
+
+                if (child is childItem && ((childItem)child).Name == name)
                 {
-                    // A copy is made only while the order is new, meaning it has no ThrOrderNo. It
-                    // gets a fresh line in the same order, with IsProcessed reset to 0.
-                    OITMP orditem = new OITMP();
-                    orditem.SupplierId = appSupplierId;
-                    orditem.ThrAutonumber = MyOrder.ThrAutonumber;
-                    orditem.IteCode = orderItem.IteCode;
-                    orditem.MesoposoCode = orderItem.MesoposoCode;
+                    return (childItem)child;
+                }
 
-                    OITMM itemMasters = itemmastersVM.GetItem(orderItem.IteCode);
-
-                    if (itemMasters != null)
-                    {
-                        orditem.IteDescription = itemMasters.IteDescription;
-
-                        // The customer-specific price wins over the item master price. The
-                        // purchase discount is applied only when the chosen price is above zero.
-                        CUSITEMP custPrice = cusiteprices.GetItemParam(CustomerInfo.CusCode, itemMasters.IteCode);
-
-                        if (custPrice != null)
-                        {
-                            orditem.TliPrice = Math.Round(custPrice.ItePrice, 2);
-
-                            if (custPrice.ItePrice > 0)
-                            {
-                                orditem.TliEkptosiPerCent = Math.Round((decimal)custPrice.IteAgorEkp, 2);
-                            }
-                            else
-                            {
-                                orditem.TliEkptosiPerCent = 0;
-                            }
-                        }
-                        else
-                        {
-                            orditem.TliPrice = Math.Round((decimal)itemMasters.ItePrice, 2);
-
-                            if (orditem.TliPrice > 0)
-                            {
-                                orditem.TliEkptosiPerCent = Math.Round((decimal)itemMasters.IteAgorEkp, 2);
-                            }
-                            else
-                            {
-                                orditem.TliEkptosiPerCent = 0;
-                            }
-                        }
-
-                        orditem.TliPosotitaA = orderItem.TliPosotitaA;
-                        orditem.TliPosotitaB = orderItem.TliPosotitaB;
-                        orditem.TliPosotitaFreeA = orderItem.TliPosotitaFreeA;
-                        orditem.TliPosotitaFreeB = orderItem.TliPosotitaFreeB;
-                        orditem.TliYpoloipoA = orderItem.TliYpoloipoA;
-                        orditem.TliYpoloipoB = orderItem.TliYpoloipoB;
-                        // The copy then takes the source line's percentage discount, replacing the
-                        // one looked up above.
-                        orditem.TliEkptosiPerCent = orderItem.TliEkptosiPerCent;
-
-                        // Both discounts apply one after the other, on the price already reduced
-                        // by the first. For example, price 10.00 at 20% gives 8.00, and a further
-                        // 10% gives 7.20. With quantities A=3 and B=2, TliAjia is 10.00×5=50.00
-                        // and TliKAjia is 7.20×5=36.00.
-                        decimal priceWtDiscount = orditem.TliPrice - (orditem.TliPrice * orditem.TliEkptosiPerCent / 100);
-                        decimal finalPrice = priceWtDiscount - (priceWtDiscount * orditem.TliEkptosi2 / 100);
-                        orditem.TliAjia = Math.Round((decimal)orditem.TliPrice * (orditem.TliPosotitaA + orditem.TliPosotitaB), 2);
-                        orditem.TliKAjia = Math.Round(finalPrice * (orditem.TliPosotitaA + orditem.TliPosotitaB), 2);
-                        
-                        orditem.MyApcCode = itemMasters.MyApcCode;
-
-                        orditem.IsProcessed = 0;
-
-                        bool inserted = orderitemsVM.InsertOrderItem(orditem);
-
-                        // The list is reloaded from storage so the new line appears with its
-                        // stored values, and the totals below are recomputed over the whole order.
-                        orderitemsList = orderitemsVM.GetOrderItemsByOrd(MyOrder.ThrAutonumber).ToList();
-                        OrdItemsListView.ItemsSource = orderitemsList;
-
-                        oicount.Text = orderitemsList.Count.ToString();
-                        oiunitsA.Text = "0";
-                        oiunitsB.Text = "0";
-                        oitotalprice.Text = "0.00";
-                        oifinalprice.Text = "0.00";
-
-                        // Totals are accumulated by parsing the running text back each time.
-                        // "##0.00" always writes two decimals and no group separator, for example
-                        // 1234.5 becomes "1234.50". Both formatting and Convert.ToDecimal use the
-                        // current culture, so the round trip stays consistent. Unit totals include
-                        // the free quantities.
-                        for (int i = 0; i < orderitemsList.Count; i++)
-                        {
-                            oiunitsA.Text = (Convert.ToDecimal(oiunitsA.Text) + orderitemsList[i].TliPosotitaA + orderitemsList[i].TliPosotitaFreeA).ToString("##0.00");
-                            oiunitsB.Text = (Convert.ToDecimal(oiunitsB.Text) + orderitemsList[i].TliPosotitaB + orderitemsList[i].TliPosotitaFreeB).ToString("##0.00");
-                            oitotalprice.Text = (Convert.ToDecimal(oitotalprice.Text) + orderitemsList[i].TliAjia).ToString("##0.00");
-                            oifinalprice.Text = (Convert.ToDecimal(oifinalprice.Text) + orderitemsList[i].TliKAjia).ToString("##0.00");
-                        }
-                    }
+                childItem found = FindChild<childItem>(child, name);
+                if (found != null)
+                {
+                    return found;
                 }
             }
+            return null;
         }
 
         private async void OrderItemDelete_Click(object sender, RoutedEventArgs e)
         {
+            // The line to delete is the sender's; CommandInvokedHandler reads it from here.
+            deleteSender = sender;
+
             // Both commands share CommandInvokedHandler, which tells them apart. Enter picks index
             // 0, which deletes, and Escape picks index 1, which cancels.
             var messageDialog = new Windows.UI.Popups.MessageDialog("Διαγραφή Επιλεγμένης Είσόδου", "Νέα Παραγγελία");
@@ -550,6 +596,18 @@ namespace SalesOrders.Views
 
             // Show the message dialog
             await messageDialog.ShowAsync();
+        }
+
+        /// <summary>
+        /// "Διαγραφή" deletes the line whose delete was asked for, as OrdrColorDelete_Click does;
+        /// "Ακύρωση" does nothing.
+        /// </summary>
+        private void CommandInvokedHandler(Windows.UI.Popups.IUICommand command)
+        {
+            if (command.Label == "Διαγραφή")
+            {
+                OrdrColorDelete_Click(deleteSender, null);
+            }
         }
 
         /// <summary>

@@ -128,8 +128,8 @@ namespace SalesOrders.Views
                 // comparison picks the choice.
                 if (command == customCommand)
                 {
-                    // After saving, the page stays open. The user has to tap again to leave.
-                    Save_Order();
+                    // SavePopupButton goes back once the save succeeds; otherwise the page stays open.
+                    SavePopupButton(sender, e);
                 }
                 else
                 {

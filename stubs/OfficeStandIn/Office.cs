@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -236,10 +237,11 @@ namespace OfficeStandIn
                 }
                 else
                 {
-                    // Waits for Ctrl+C only (SIGTERM ends the process), so a closed stdin (a background run) does not stop it.
+                    // Waits for Ctrl+C or SIGTERM (kill PID), so a closed stdin (a background run) does not stop it.
                     ManualResetEvent stop = new ManualResetEvent(false);
                     Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
-                    stop.WaitOne();
+                    using (PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => { c.Cancel = true; stop.Set(); }))
+                        stop.WaitOne();
                 }
             }
         }
