@@ -68,6 +68,8 @@ namespace SalesOrders.Views
         public OrderItems()
         {
             this.InitializeComponent();
+            textBox_prs.Tapped += textBox_prs_Tapped;
+            textBox_tpl.Tapped += textBox_tpl_Tapped;
         }
 
         private void OnManipulationStarted(object sender, ManipulationStartedRoutedEventArgs e)
