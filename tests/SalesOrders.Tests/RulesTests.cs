@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using SalesOrders.DataAccessLayer;
 using SalesOrders.Models;
@@ -31,9 +34,18 @@ namespace SalesOrders.Tests
         [Fact]
         public void ConnectionCheckReturnsItsMessageWhenThereIsNoProfile()
         {
+            // WinRT cannot start COM on this machine, and the finalizer of the half-made module that
+            // a failed start leaves behind would stop the test run: an unstarted module takes its place.
+            FieldInfo module = typeof(WinRT.IObjectReference).Assembly.GetType("WinRT.WinRTModule").GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic);
+            object unstarted = RuntimeHelpers.GetUninitializedObject(module.FieldType);
+            GC.SuppressFinalize(unstarted);
+            module.SetValue(null, unstarted);
+
             string result = new InternetConnection().InternetConnectionCheck();
             Assert.NotEqual("ok", result);
             Assert.StartsWith("Απρόσμενο λάθος", result);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
         }
     }
 }
