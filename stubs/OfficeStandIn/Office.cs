@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -224,26 +223,14 @@ namespace OfficeStandIn
             int port;
             if (args.Length < 2 || !int.TryParse(args[0], out port))
             {
-                Console.Error.WriteLine("usage: OfficeStandIn PORT DATAFOLDER [--wait-stdin]");
+                Console.Error.WriteLine("usage: OfficeStandIn PORT DATAFOLDER");
                 Environment.Exit(2);
                 return;
             }
-            using (Office office = Start(port, args[1]))
-            {
-                Console.WriteLine("listening on " + office.BaseUrl);
-                if (args.Length > 2 && args[2] == "--wait-stdin")
-                {
-                    Console.In.ReadLine(); // Enter, or stdin closed
-                }
-                else
-                {
-                    // Waits for Ctrl+C or SIGTERM (kill PID), so a closed stdin (a background run) does not stop it.
-                    ManualResetEvent stop = new ManualResetEvent(false);
-                    Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
-                    using (PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => { c.Cancel = true; stop.Set(); }))
-                        stop.WaitOne();
-                }
-            }
+            Office office = Start(port, args[1]);
+            Console.WriteLine("listening on " + office.BaseUrl);
+            // Serves until the process is stopped (Ctrl+C or kill).
+            Thread.Sleep(Timeout.Infinite);
         }
     }
 }

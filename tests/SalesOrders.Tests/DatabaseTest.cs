@@ -34,7 +34,7 @@ namespace SalesOrders.Tests
             }
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             File.Delete(SQLiteConnectionString.DBPath);
         }

@@ -16,7 +16,7 @@ namespace SalesOrders.Tests
     /// <summary>
     /// Login, synchronization and sending, against the office stand-in on a free loopback port.
     /// </summary>
-    public class OfficeTests : DatabaseTest, IDisposable
+    public class OfficeTests : DatabaseTest
     {
         private static readonly string[] Tables = { "ACCU", "ACIT", "ADRO", "APAR", "APRI", "APRS", "APRT", "ASCU", "ATPL", "ACUK", "AITK", "AMMO", "AYPAR" };
         private readonly string data = Directory.CreateTempSubdirectory().FullName;
@@ -37,11 +37,11 @@ namespace SalesOrders.Tests
             url = "127.0.0.1:" + office.Port + "/webs/orders/";
         }
 
-        void IDisposable.Dispose()
+        public override void Dispose()
         {
             office.Dispose();
             Directory.Delete(data, true);
-            Dispose();
+            base.Dispose();
         }
 
         [Fact]
