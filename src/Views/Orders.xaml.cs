@@ -784,7 +784,7 @@ namespace SalesOrders.Views
                                             if (retString.Substring(0, 10) == "{\"ThrParag")
                                             {
                                                 retString = regexEncoding.Replace(retString, match => ((char)int.Parse(match.Value.Substring(2), System.Globalization.NumberStyles.HexNumber)).ToString());
-                                                string ordNumber = retString.Substring(13, retString.Length - 15).Replace("\\", "");
+                                                string ordNumber = retString.Substring(13, retString.Length - 16).Replace("\\", "");
 
                                                 ordnumber.Text = ordNumber;
                                                 order.ThrOrderNo = ordNumber;

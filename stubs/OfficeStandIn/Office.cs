@@ -113,11 +113,11 @@ namespace OfficeStandIn
                 if (!body.StartsWith("login=", StringComparison.Ordinal) || j < 0
                     || !KnownUser(body.Substring(6, p - 6), body.Substring(p + 10, j - p - 10)))
                 {
-                    Json(ctx, "[]");
+                    Json(ctx, "[]\n");
                     return;
                 }
                 string order = body.Substring(j + 7);
-                Json(ctx, OrderIsValid(order) ? "{\"ThrParag\":\"" + StoreOrder(order) + "\"}" : "[]");
+                Json(ctx, (OrderIsValid(order) ? "{\"ThrParag\":\"" + StoreOrder(order) + "\"}" : "[]") + "\n");
             }
             else
             {
