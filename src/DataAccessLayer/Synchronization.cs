@@ -40,7 +40,8 @@ namespace SalesOrders.DataAccessLayer
                 return false;
             }
 
-            // The search columns that the Customers and Items screens compare against
+            // The search columns that the Customers and Items screens compare against, and the unit boxes
+            // that an item's rows show
             foreach (ACUS customer in customers)
             {
                 customer.CusDescriptionAfmAddress = customer.CusDescription + " " + customer.CusAfm + " " + customer.CusAddress;
@@ -48,6 +49,8 @@ namespace SalesOrders.DataAccessLayer
             foreach (ASTP item in items)
             {
                 item.IteCodeDescription = (item.StpIteCode + " " + item.StpIteDescription).ToUpper();
+                item.UnitAVisibility = string.IsNullOrWhiteSpace(item.StpMonadaA) ? "Collapsed" : "Visible";
+                item.UnitBVisibility = string.IsNullOrWhiteSpace(item.StpMonadaB) ? "Collapsed" : "Visible";
             }
 
             using (var db = new SQLiteConnection(SQLiteConnectionString.DBPath))

@@ -550,6 +550,11 @@ namespace SalesOrders.Views
                 }
             }
 
+            ShowOrderTotals();
+        }
+
+        private void ShowOrderTotals()
+        {
             // The order totals are rebuilt from scratch on every press, so they always match the
             // current order list, including after a line has been removed.
             icount.Text = "0";

@@ -131,6 +131,7 @@ namespace SalesOrders.Views
             }
             itemsListOrg = itemsList;
             ItemsListView.ItemsSource = itemsList;
+            ShowOrderTotals();
 
             RefreshCategItemsView();
         }
@@ -181,6 +182,11 @@ namespace SalesOrders.Views
             {
                 Query_Text = args.QueryText;
                 InputTimer.Start();
+            }
+            else
+            {
+                InputTimer.Stop();
+                ItemsListView.ItemsSource = itemsList;
             }
 
             prevLen = args.QueryText.Length;

@@ -68,8 +68,8 @@ namespace SalesOrders.Views
         public OrderItems()
         {
             this.InitializeComponent();
-            textBox_prs.Tapped += textBox_prs_Tapped;
-            textBox_tpl.Tapped += textBox_tpl_Tapped;
+            textBox_prs.AddHandler(UIElement.TappedEvent, new TappedEventHandler(textBox_prs_Tapped), true);
+            textBox_tpl.AddHandler(UIElement.TappedEvent, new TappedEventHandler(textBox_tpl_Tapped), true);
         }
 
         private void OnManipulationStarted(object sender, ManipulationStartedRoutedEventArgs e)

@@ -28,7 +28,8 @@ namespace SalesOrders.Tests
         {
             File.WriteAllText(Path.Combine(data, "users.json"), "[{\"Login\":\"nikos\",\"Password\":\"p&1\"}]");
             File.WriteAllText(Path.Combine(data, "ACUS.json"), "[{\"CusCode\":\"C1\",\"CusDescription\":\"Καφέ Άλφα\",\"CusAfm\":\"099\",\"CusAddress\":\"Οδός 1\",\"CusEkptosiPerCent\":0,\"CusYpoloipo\":12.5,\"IsActive\":\"1\"}]");
-            File.WriteAllText(Path.Combine(data, "ASTP.json"), "[{\"StpIteCode\":\"i1\",\"StpIteDescription\":\"Ζάχαρη\",\"StpVatPerCent\":13,\"StpPriceXond\":2,\"IsActive\":\"1\"}]");
+            File.WriteAllText(Path.Combine(data, "ASTP.json"), "[{\"StpIteCode\":\"i1\",\"StpIteDescription\":\"Ζάχαρη\",\"StpVatPerCent\":13,\"StpPriceXond\":2,\"StpMonadaA\":\"ΚΙΛ\",\"IsActive\":\"1\"}," +
+                                                         "{\"StpIteCode\":\"i2\",\"StpMonadaA\":\"ΤΕΜ\",\"StpMonadaB\":\"ΚΙΒ\",\"IsActive\":\"1\"}]");
             foreach (string table in Tables)
             {
                 File.WriteAllText(Path.Combine(data, table + ".json"), "[]");
@@ -67,7 +68,9 @@ namespace SalesOrders.Tests
             Assert.Equal("Καφέ Άλφα 099 Οδός 1", customer.CusDescriptionAfmAddress);
             Assert.Equal(12.5m, customer.CusYpoloipo);
             Assert.Null(new CustomersVM().GetCustomer("OLD"));
-            Assert.Equal("I1 ΖΆΧΑΡΗ", new ItemsVM().GetItemInfo("i1").IteCodeDescription);
+            ASTP item = new ItemsVM().GetItemInfo("i1"), itemWithBoxes = new ItemsVM().GetItemInfo("i2");
+            Assert.Equal(new[] { "I1 ΖΆΧΑΡΗ", "Visible", "Collapsed" }, new[] { item.IteCodeDescription, item.UnitAVisibility, item.UnitBVisibility });
+            Assert.Equal(new[] { "Visible", "Visible" }, new[] { itemWithBoxes.UnitAVisibility, itemWithBoxes.UnitBVisibility });
             Assert.Single(new OrdersVM().GetOrders());
             Assert.Equal(1, Read(db => db.Table<OTMP>().Count()));
         }
