@@ -152,6 +152,7 @@ namespace SalesOrders
                     }
 
                     if (conn) { this.Frame.Navigate(typeof(Views.Customers)); }
+                    else { await new MessageDialog("Μη έγκυρος συνδυασμός για Χρήστη και Κωδικό ...").ShowAsync(); }
                 }
                 else
                 {
@@ -215,6 +216,9 @@ namespace SalesOrders
                                     this.Start.Visibility = Visibility.Visible;
                                     this.pring.IsActive = false;
                                     this.pringmsg.Visibility = Visibility.Collapsed;
+
+                                    // A failed target ends the synchronization as failed
+                                    if (!conn) { break; }
                                 }
                                 if (conn == true)
                                 {

@@ -18,8 +18,8 @@ namespace SalesOrders.ViewModels
             using (SQLiteConnection dbConn = new SQLiteConnection(SQLiteConnectionString.DBPath, false))
             {
                 // CusAddress is replaced by the address, four spaces, then the phone for display.
-                // If either part is NULL, SQL concatenation makes the whole value NULL.
-                lstrows = dbConn.Query<ACUS>("Select CusCode, CusDescription, CusAfm, CusAddress || '    ' || CusTelefon As CusAddress, CusDescriptionAfmAddress From ACUS Where IsActive = '1' Order By CusDescription");
+                // A NULL part counts as empty, so the other part still shows.
+                lstrows = dbConn.Query<ACUS>("Select CusCode, CusDescription, CusAfm, IfNull(CusAddress, '') || '    ' || IfNull(CusTelefon, '') As CusAddress, CusDescriptionAfmAddress From ACUS Where IsActive = '1' Order By CusDescription");
             }
 
             return lstrows;

@@ -49,7 +49,7 @@ namespace SalesOrders.ViewModels
                 }
                 if (cusIte != null)
                 {
-                    WhereIn = cusIte.IteCode;
+                    WhereIn = cusIte.IteCode ?? "";
                     // IteCode keeps one wrapper character at each end around a comma-separated
                     // list. For example, "[A,B]" becomes "A','B", which is then split back into
                     // {"A","B"} below. Values of two characters or fewer skip this step.

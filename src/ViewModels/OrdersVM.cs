@@ -16,7 +16,7 @@ namespace SalesOrders.ViewModels
             {
                 // Lists all orders, newest id first, with customer details joined into one text
                 // for display. An order number of '0' is shown as null.
-                string sql = "Select ThrAutonumber, Case ThrOrderNo When '0' Then null Else ThrOrderNo End As ThrOrderNo, ThrDate, ThrPrsCode, ThrPrsSeira, ThrPrsNumber, ThrTime, ThrCusCode, ThrCusTrigCode, ThrSynolo, ThrEkptosi, ThrKAjia, ThrRemark, ThrCusMetrPist, ThrDeliveryDate, ThrDromologio, ThrIsGot, ThrRest, ThrTPl, ThrFpa, ThrDate || ' ' || ThrDate As ThrDateCmb, PrsDescription, (Select Trim(CusDescription) || ' - ' || Trim(CusAfm) || ' - ' || Trim(CusAddress) || ' - ' || Trim(CusTelefon) From ACUS Where CusCode = ThrCusCode) As Customer From ATHR Order By ThrAutonumber Desc";
+                string sql = "Select ThrAutonumber, Case ThrOrderNo When '0' Then null Else ThrOrderNo End As ThrOrderNo, ThrDate, ThrPrsCode, ThrPrsSeira, ThrPrsNumber, ThrTime, ThrCusCode, ThrCusTrigCode, ThrSynolo, ThrEkptosi, ThrKAjia, ThrRemark, ThrCusMetrPist, ThrDeliveryDate, ThrDromologio, ThrIsGot, ThrRest, ThrTPl, ThrFpa, ThrDate || ' ' || ThrTime As ThrDateCmb, PrsDescription, (Select Trim(CusDescription) || ' - ' || Trim(CusAfm) || ' - ' || Trim(CusAddress) || ' - ' || Trim(CusTelefon) From ACUS Where CusCode = ThrCusCode) As Customer From ATHR Order By ThrAutonumber Desc";
                 atrans = db.Query<ATHR>(sql);
             }
 
@@ -33,7 +33,7 @@ namespace SalesOrders.ViewModels
 
             using (var db = new SQLite.SQLiteConnection(SQLiteConnectionString.DBPath))
             {
-                string sql = "Select ThrAutonumber, Case ThrOrderNo When '0' Then null Else ThrOrderNo End As ThrOrderNo, ThrDate, ThrPrsCode, ThrPrsSeira, ThrPrsNumber, ThrTime, ThrCusCode, ThrCusTrigCode, ThrSynolo, ThrEkptosi, ThrKAjia, ThrRemark, ThrCusMetrPist, ThrDeliveryDate, ThrDromologio, ThrIsGot, ThrRest, ThrTPl, ThrFpa, ThrDate || ' ' || ThrDate As ThrDateCmb, PrsDescription From ATHR Where ThrCusCode = ? Order By ThrAutonumber Desc";
+                string sql = "Select ThrAutonumber, Case ThrOrderNo When '0' Then null Else ThrOrderNo End As ThrOrderNo, ThrDate, ThrPrsCode, ThrPrsSeira, ThrPrsNumber, ThrTime, ThrCusCode, ThrCusTrigCode, ThrSynolo, ThrEkptosi, ThrKAjia, ThrRemark, ThrCusMetrPist, ThrDeliveryDate, ThrDromologio, ThrIsGot, ThrRest, ThrTPl, ThrFpa, ThrDate || ' ' || ThrTime As ThrDateCmb, PrsDescription From ATHR Where ThrCusCode = ? Order By ThrAutonumber Desc";
                 orders = db.Query<ATHR>(sql, cusCode);
             }
 
@@ -50,7 +50,7 @@ namespace SalesOrders.ViewModels
 
             using (var db = new SQLite.SQLiteConnection(SQLiteConnectionString.DBPath))
             {
-                string sql = "Select ThrAutonumber, Case ThrOrderNo When '0' Then null Else ThrOrderNo End As ThrOrderNo, ThrDate, ThrPrsCode, ThrPrsSeira, ThrPrsNumber, ThrTime, ThrCusCode, ThrCusTrigCode, ThrSynolo, ThrEkptosi, ThrKAjia, ThrRemark, ThrCusMetrPist, ThrDeliveryDate, ThrDromologio, ThrIsGot, ThrRest, ThrTPl, ThrFpa, ThrDate || ' ' || ThrDate As ThrDateCmb, PrsDescription From OTMP Where ThrAutonumber = " + ordAutonumber;
+                string sql = "Select ThrAutonumber, Case ThrOrderNo When '0' Then null Else ThrOrderNo End As ThrOrderNo, ThrDate, ThrPrsCode, ThrPrsSeira, ThrPrsNumber, ThrTime, ThrCusCode, ThrCusTrigCode, ThrSynolo, ThrEkptosi, ThrKAjia, ThrRemark, ThrCusMetrPist, ThrDeliveryDate, ThrDromologio, ThrIsGot, ThrRest, ThrTPl, ThrFpa, ThrDate || ' ' || ThrTime As ThrDateCmb, PrsDescription From OTMP Where ThrAutonumber = " + ordAutonumber;
                 order = db.Query<OTMP>(sql).FirstOrDefault();
             }
 
@@ -64,7 +64,7 @@ namespace SalesOrders.ViewModels
 
             using (var db = new SQLite.SQLiteConnection(SQLiteConnectionString.DBPath))
             {
-                string sql = "Select ThrAutonumber, Case ThrOrderNo When '0' Then null Else ThrOrderNo End As ThrOrderNo, ThrDate, ThrPrsCode, ThrPrsSeira, ThrPrsNumber, ThrTime, ThrCusCode, ThrCusTrigCode, ThrSynolo, ThrEkptosi, ThrKAjia, ThrRemark, ThrCusMetrPist, ThrDeliveryDate, ThrDromologio, ThrIsGot, ThrRest, ThrTPl, ThrFpa, ThrDate || ' ' || ThrDate As ThrDateCmb, PrsDescription From ATHR Where ThrAutonumber = " + ordAutonumber;
+                string sql = "Select ThrAutonumber, Case ThrOrderNo When '0' Then null Else ThrOrderNo End As ThrOrderNo, ThrDate, ThrPrsCode, ThrPrsSeira, ThrPrsNumber, ThrTime, ThrCusCode, ThrCusTrigCode, ThrSynolo, ThrEkptosi, ThrKAjia, ThrRemark, ThrCusMetrPist, ThrDeliveryDate, ThrDromologio, ThrIsGot, ThrRest, ThrTPl, ThrFpa, ThrDate || ' ' || ThrTime As ThrDateCmb, PrsDescription From ATHR Where ThrAutonumber = " + ordAutonumber;
                 order = db.Query<ATHR>(sql).FirstOrDefault();
             }
 
@@ -81,7 +81,7 @@ namespace SalesOrders.ViewModels
 
             using (var db = new SQLite.SQLiteConnection(SQLiteConnectionString.DBPath))
             {
-                string sql = "Select ThrAutonumber, Case ThrOrderNo When '0' Then null Else ThrOrderNo End As ThrOrderNo, ThrDate, ThrPrsCode, ThrPrsSeira, ThrPrsNumber, ThrTime, ThrCusCode, ThrCusTrigCode, ThrSynolo, ThrEkptosi, ThrKAjia, ThrRemark, ThrCusMetrPist, ThrDeliveryDate, ThrDromologio, ThrIsGot, ThrRest, ThrTPl, ThrFpa, ThrDate || ' ' || ThrDate As ThrDateCmb, PrsDescription From ATHR Order By ThrAutonumber Desc Limit 1";
+                string sql = "Select ThrAutonumber, Case ThrOrderNo When '0' Then null Else ThrOrderNo End As ThrOrderNo, ThrDate, ThrPrsCode, ThrPrsSeira, ThrPrsNumber, ThrTime, ThrCusCode, ThrCusTrigCode, ThrSynolo, ThrEkptosi, ThrKAjia, ThrRemark, ThrCusMetrPist, ThrDeliveryDate, ThrDromologio, ThrIsGot, ThrRest, ThrTPl, ThrFpa, ThrDate || ' ' || ThrTime As ThrDateCmb, PrsDescription From ATHR Order By ThrAutonumber Desc Limit 1";
                 order = db.Query<ATHR>(sql).FirstOrDefault();
             }
 
@@ -98,7 +98,7 @@ namespace SalesOrders.ViewModels
 
             using (var db = new SQLite.SQLiteConnection(SQLiteConnectionString.DBPath))
             {
-                string sql = "Select ThrAutonumber, Case ThrOrderNo When '0' Then null Else ThrOrderNo End As ThrOrderNo, ThrDate, ThrPrsCode, ThrPrsSeira, ThrPrsNumber, ThrTime, ThrCusCode, ThrCusTrigCode, ThrSynolo, ThrEkptosi, ThrKAjia, ThrRemark, ThrCusMetrPist, ThrDeliveryDate, ThrDromologio, ThrIsGot, ThrRest, ThrTPl, ThrFpa, ThrDate || ' ' || ThrDate As ThrDateCmb, PrsDescription From ATHR Where ThrCusCode = ? Order By ThrAutonumber Desc Limit 1";
+                string sql = "Select ThrAutonumber, Case ThrOrderNo When '0' Then null Else ThrOrderNo End As ThrOrderNo, ThrDate, ThrPrsCode, ThrPrsSeira, ThrPrsNumber, ThrTime, ThrCusCode, ThrCusTrigCode, ThrSynolo, ThrEkptosi, ThrKAjia, ThrRemark, ThrCusMetrPist, ThrDeliveryDate, ThrDromologio, ThrIsGot, ThrRest, ThrTPl, ThrFpa, ThrDate || ' ' || ThrTime As ThrDateCmb, PrsDescription From ATHR Where ThrCusCode = ? Order By ThrAutonumber Desc Limit 1";
                 order = db.Query<ATHR>(sql, cusCode).FirstOrDefault();
             }
 
@@ -208,8 +208,8 @@ namespace SalesOrders.ViewModels
                             sqlitecode = orderitems[t].TliIteCode;
 
                             // A line whose TliAutoNumber already exists in ATLI is updated in
-                            // place, even when its quantities are zero. The delete after the loop
-                            // removes such a line.
+                            // place, even when its quantities are zero or it is marked 'd'. The
+                            // delete after the loop removes such a line.
                             var checkatli = db.Table<ATLI>().Where(c => c.TliAutoNumber == liAutonumber).FirstOrDefault();
                             if (checkatli != null)
                             {
@@ -230,20 +230,24 @@ namespace SalesOrders.ViewModels
                                 // gets 0% VAT.
                                 decimal dapkaltl = Math.Round((orderitems[t].TliKAjia * (fp / 100)), 2);
                                 // These four running sums become the header totals: discount, net
-                                // value, VAT, and net value plus VAT.
-                                ekptosi += ekpt;
-                                ekptosiax += orderitems[t].TliKAjia;
-                                dapkaltos += dapkaltl;
-                                sinolo += (orderitems[t].TliKAjia + dapkaltl);
+                                // value, VAT, and net value plus VAT. A line marked 'd' is left out,
+                                // as the delete after the loop removes it.
+                                if (orderitems[t].TliIsDeleted != "d")
+                                {
+                                    ekptosi += ekpt;
+                                    ekptosiax += orderitems[t].TliKAjia;
+                                    dapkaltos += dapkaltl;
+                                    sinolo += (orderitems[t].TliKAjia + dapkaltl);
+                                }
 
                                 sqli = "Update ATLI Set TliPrsCode = ?, TliPrsSeira = ?, TliPrsNumber = ?, TliIteCode = ?, TliPosotitaA = ?, " +
                                        "TliPrice = ?, TliAjia = ?, TliEkptosiPerCent = ?, TliEkptosi = ?, TliKAjia = ?, TliPosotitaB = ?, TliFpa = ?, TliEkptosi2 = ?, " +
                                        "TliLineRemark = ?, TliPosotitaFreeA = ?, TliPosotitaFreeB = ?, TliMonadaFreeA = ?, TliMonadaFreeB = ?, " +
-                                       "TliIsDeleted = null, TliOrderno = ?, ThrAutonumber = ? Where TliAutoNumber = ?";
+                                       "TliIsDeleted = ?, TliOrderno = ?, ThrAutonumber = ? Where TliAutoNumber = ?";
                                 ret2 = db.Execute(sqli, orderitems[t].TliPrsCode, orderitems[t].TliPrsSeira, orderitems[t].TliPrsNumber, orderitems[t].TliIteCode, orderitems[t].TliPosotitaA,
                                     orderitems[t].TliPrice, orderitems[t].TliAjia, orderitems[t].TliEkptosiPerCent, ekpt, orderitems[t].TliKAjia, orderitems[t].TliPosotitaB, dapkaltl, orderitems[t].TliEkptosi2,
                                     orderitems[t].TliLineRemark, orderitems[t].TliPosotitaFreeA, orderitems[t].TliPosotitaFreeB, orderitems[t].TliMonadaFreeA, orderitems[t].TliMonadaFreeB,
-                                    orderitems[t].TliOrderNo, orderitems[t].ThrAutonumber, orderitems[t].TliAutoNumber);
+                                    orderitems[t].TliIsDeleted, orderitems[t].TliOrderNo, orderitems[t].ThrAutonumber, orderitems[t].TliAutoNumber);
                                 if (ret2 == 1)
                                 {
                                     result = "ok";
@@ -354,9 +358,7 @@ namespace SalesOrders.ViewModels
 
                         // Runs after the totals update and inside the same transaction, so lines
                         // with both quantities zero or marked 'd' are removed only if the whole
-                        // save commits. Their values were already added to the totals above when
-                        // the line existed and had a quantity, so the stored header sums are taken
-                        // over the lines before this delete.
+                        // save commits. Lines marked 'd' were left out of the totals above.
                         ret5 = db.Execute("Delete From ATLI Where ((TliPosotitaA = 0 and TliPosotitaB = 0) or TliIsDeleted = 'd') and ThrAutonumber = ?", order.ThrAutonumber);
                     }
                     else

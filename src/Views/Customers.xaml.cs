@@ -175,6 +175,10 @@ namespace SalesOrders.Views
 
             Window.Current.SizeChanged -= Current_SizeChanged;
 
+            // Popups left open would stay over the next page
+            CustCatsPopup.IsOpen = false;
+            CustDromPopup.IsOpen = false;
+
             icOP.PutObject(IC);
 
             syncOP.PutObject(SYNC);
@@ -324,9 +328,10 @@ namespace SalesOrders.Views
 
                         OrdList.Visibility = Windows.UI.Xaml.Visibility.Collapsed;
 
-                        // A separate pooled instance is taken for the sync and returned right
-                        // after it finishes. This holds whether the sync succeeds or fails.
-                        SYNC = syncOP.GetObject();
+                        // A separate pooled instance, local to this click, is taken for the sync
+                        // and returned right after it finishes. This holds whether the sync
+                        // succeeds or fails.
+                        Synchronization SYNC = syncOP.GetObject();
 
                         sync = await SYNC.Synchronize(localSettings.Values["Url"].ToString(), localSettings.Values["UserId"].ToString(),  localSettings.Values["Password"].ToString());
 

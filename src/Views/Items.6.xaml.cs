@@ -77,9 +77,9 @@ namespace SalesOrders.Views
                             qtyTB.SelectionStart = qtyTB.Text.Length;
                         }
 
-                        // Digits with at most one comma and no sign; a lone "," also matches and
-                        // would make Convert.ToDecimal throw.
-                        if (Regex.IsMatch(qtyTB.Text, @"^[0-9]*(\,)?[0-9]*$"))
+                        // Digits with at most one comma and no sign; a lone "," is refused, as
+                        // Convert.ToDecimal cannot read it.
+                        if (qtyTB.Text != "," && Regex.IsMatch(qtyTB.Text, @"^[0-9]*(\,)?[0-9]*$"))
                         {
                             // Only the discount fields have the 100 ceiling; other fields matching
                             // the pattern are accepted as typed.
@@ -112,8 +112,8 @@ namespace SalesOrders.Views
                                 }
 
 
-                            // When A and B are both exactly 100, B is emptied first, so the sum
-                            // check compares 100 + 100 and A is then emptied too.
+                            // When A and B are both exactly 100, B is emptied and counts as 0, so
+                            // A's 100 passes the sum check.
                             if (fieldName == "discA")
                             {
                                 TextBox qtyTB1 = (TextBox)grid.FindName("discB");
@@ -123,6 +123,7 @@ namespace SalesOrders.Views
                                 if ((Convert.ToDecimal(qtyTB.Text) == Convert.ToDecimal(100)) && (discBper == Convert.ToDecimal(100)))
                                 {
                                     qtyTB1.Text = "";
+                                    discBper = 0;
                                 }
 
                                 // Sum check from A's side, using B as currently entered. Example:

@@ -241,12 +241,16 @@ namespace SalesOrders.Views
 
             if (args.QueryText.Length > 0)
             {
-                // An empty query starts no timer, so clearing the box by typing leaves the list as
-                // it was until prevLen triggers a reset on the next shorter query.
+                // An empty query starts no timer; it shows the list reset above instead.
                 Query_Text = args.QueryText.ToString();
                 // The filter itself is deferred to InputTimer, and TimerTick is reset above so
                 // each keystroke restarts the wait instead of filtering on every character.
                 InputTimer.Start();
+            }
+            else
+            {
+                InputTimer.Stop();
+                ItemsListView.ItemsSource = itemsList;
             }
 
             // Remembered so the next query can tell deletion from extension; every handler that

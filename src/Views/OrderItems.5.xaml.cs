@@ -85,10 +85,9 @@ namespace SalesOrders.Views
                             lfield.SelectionStart = lfield.Text.Length;
                         }
                         // Accepts only digits with at most one comma, and an empty middle part.
-                        // Examples are "15", "15,5", "," and ",5". A lone "," passes this test,
-                        // and the Convert.ToDecimal calls below still parse it with the current
-                        // culture.
-                        if (Regex.IsMatch(lfield.Text, @"^[0-9]*(\,)?[0-9]*$"))
+                        // Examples are "15", "15,5" and ",5". A lone "," is refused, as the
+                        // Convert.ToDecimal calls below cannot read it.
+                        if (lfield.Text != "," && Regex.IsMatch(lfield.Text, @"^[0-9]*(\,)?[0-9]*$"))
                         {
                             if (fieldName == "discA" || fieldName == "discB")
                             {
@@ -130,13 +129,12 @@ namespace SalesOrders.Views
                                         // from the stored line. An empty box counts as 0.
                                         lPerEkptFpa = Convert.ToDecimal(discB.Text);
                                     }
-                                    // When both discounts are 100, discB is cleared first. The sum
-                                    // check below then still uses lPerEkptFpa = 100, so discA =
-                                    // 100 with discB = 100 gives 200 > 100, and discA is also
-                                    // cleared.
+                                    // When both discounts are 100, discB is cleared first and
+                                    // counts as 0, so discA = 100 passes the sum check below.
                                     if (Convert.ToDecimal(lfield.Text) == 100 && lPerEkptFpa == 100)   // Αν Έκπτωση Φ.Π.Α.=100 καθαρίζουμε το άλλο πεδίο
                                     {
                                         discB.Text = "";
+                                        lPerEkptFpa = 0;
                                     }
                                     // The two discounts are added, not compounded. For example,
                                     // discA 60 with discB 50 gives 110 > 100, so discA is cleared.

@@ -769,7 +769,7 @@ namespace SalesOrders.Views
                                     else
                                     {
                                         string url = "http://" + roamingSettings.Values["Url"].ToString() + "sendorders.php";
-                                        string postData = "login=" + roamingSettings.Values["UserId"].ToString() + "&password=" + roamingSettings.Values["Password"].ToString() + "&jathr=" + objectString;
+                                        string postData = "login=" + Uri.EscapeDataString(roamingSettings.Values["UserId"].ToString()) + "&password=" + Uri.EscapeDataString(roamingSettings.Values["Password"].ToString()) + "&jathr=" + Uri.EscapeDataString(objectString);
                                         var results = await wc.HttpRequestSend(url, postData);
 
                                         var result = results;

@@ -107,16 +107,14 @@ namespace OfficeStandIn
                 string body;
                 using (StreamReader reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
                     body = reader.ReadToEnd();
-                // Not urlencoded: login=L&password=P&jathr={json}, split at the first markers.
-                int p = body.IndexOf("&password=", StringComparison.Ordinal);
-                int j = p < 0 ? -1 : body.IndexOf("&jathr=", p, StringComparison.Ordinal);
-                if (!body.StartsWith("login=", StringComparison.Ordinal) || j < 0
-                    || !KnownUser(body.Substring(6, p - 6), body.Substring(p + 10, j - p - 10)))
+                // A urlencoded form: login=L&password=P&jathr={json}
+                Dictionary<string, string> form = ParseQuery(body);
+                string order = form.GetValueOrDefault("jathr", "");
+                if (!KnownUser(form.GetValueOrDefault("login", ""), form.GetValueOrDefault("password", "")))
                 {
                     Json(ctx, "[]\n");
                     return;
                 }
-                string order = body.Substring(j + 7);
                 Json(ctx, (OrderIsValid(order) ? "{\"ThrParag\":\"" + StoreOrder(order) + "\"}" : "[]") + "\n");
             }
             else
@@ -197,8 +195,8 @@ namespace OfficeStandIn
             foreach (string part in query.Split('&', StringSplitOptions.RemoveEmptyEntries))
             {
                 int eq = part.IndexOf('=');
-                string key = Uri.UnescapeDataString(eq < 0 ? part : part.Substring(0, eq));
-                result[key] = eq < 0 ? "" : Uri.UnescapeDataString(part.Substring(eq + 1));
+                string key = WebUtility.UrlDecode(eq < 0 ? part : part.Substring(0, eq));
+                result[key] = eq < 0 ? "" : WebUtility.UrlDecode(part.Substring(eq + 1));
             }
             return result;
         }

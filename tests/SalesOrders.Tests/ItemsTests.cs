@@ -37,11 +37,12 @@ namespace SalesOrders.Tests
         [Fact]
         public void CustomerItemListFallsBackToTheCodeBeforeTheTilde()
         {
-            Insert(new ASCU { CusCode = "C1", IteCode = "[I1,I3,I4]" }, new ASCU { CusCode = "C2~1", IteCode = "[I2]" });
+            Insert(new ASCU { CusCode = "C1", IteCode = "[I1,I3,I4]" }, new ASCU { CusCode = "C2~1", IteCode = "[I2]" }, new ASCU { CusCode = "C3" });
 
             Assert.Equal(new[] { "I1", "I3" }, items.GetItemsByCus("C1~5").Select(i => i.StpIteCode).OrderBy(c => c));
             Assert.Equal(new[] { "I2" }, items.GetItemsByCus("C2~1").Select(i => i.StpIteCode));
             Assert.Null(items.GetItemsByCus("C9"));
+            Assert.Null(items.GetItemsByCus("C3"));
         }
 
         [Fact]

@@ -102,14 +102,14 @@ namespace SalesOrders.Tests
             string jathr = "{\"ThrCusCode\": \"" + order.ThrCusCode + "\",\"ThrItems\": [{\"TliIteCode\": \"" + line.TliIteCode +
                            "\",\"TliPosotitaA\": \"" + line.TliPosotitaA.ToString().Replace(",", ".") + "\",\"TliPosotitaB\": \"0\"}],\"ThrSynolo\": \"" +
                            order.ThrSynolo.ToString().Replace(",", ".") + "\",\"ThrParag\": \"\"}";
-            string answer = await web.HttpRequestSend("http://" + url + "sendorders.php", "login=nikos&password=p&1&jathr=" + jathr);
+            string answer = await web.HttpRequestSend("http://" + url + "sendorders.php", "login=nikos&password=" + Uri.EscapeDataString("p&1") + "&jathr=" + Uri.EscapeDataString(jathr));
             string orderNo = answer.Substring(13, answer.Length - 16);
             orders.UpdateOrderNo(order.ThrAutonumber, orderNo);
 
             Assert.Equal("{\"ThrParag\":\"1\"}\n", answer);
             Assert.Equal("1", orders.GetOrderAthr(order.ThrAutonumber).ThrOrderNo);
             Assert.Equal("1", new OrderItemsVM().GetOrderItemAtli(line.TliAutoNumber).TliOrderNo);
-            Assert.Equal("[]", (await web.HttpRequestSend("http://" + url + "sendorders.php", "login=nikos&password=x&jathr=" + jathr)).Trim());
+            Assert.Equal("[]", (await web.HttpRequestSend("http://" + url + "sendorders.php", "login=nikos&password=x&jathr=" + Uri.EscapeDataString(jathr))).Trim());
         }
     }
 }

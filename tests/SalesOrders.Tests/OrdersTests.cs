@@ -41,6 +41,7 @@ namespace SalesOrders.Tests
             Assert.Equal(new[] { 3, 2, 1 }, all.Select(o => o.ThrAutonumber));
             Assert.Equal(new string[] { null, null, "A-7" }, all.Select(o => o.ThrOrderNo));
             Assert.Equal("Άλφα - 1 - Οδός - 2", all[0].Customer);
+            Assert.Equal("01/12/26 10:00", all[0].ThrDateCmb);
         }
 
         [Fact]
@@ -99,8 +100,11 @@ namespace SalesOrders.Tests
         public void SavingAStoredOrderUpdatesItsLinesAndDropsEmptyOrDeletedOnes()
         {
             Insert(Order(1, "C1"), Line(10, 1, "I1", 2, 20, 18), Line(11, 1, "I2", 1, 5, 5),
-                   new ATLI { TliAutoNumber = 12, ThrAutonumber = 1, TliIteCode = "I2", TliPosotitaA = 1, TliIsDeleted = "d" });
-            var lines = new List<OITMP> { TmpLine(10, 1, "I1", 3, 30, 27), TmpLine(11, 1, "I2", 0, 0, 0), TmpLine(-1, 1, "I2", 2, 10, 10) };
+                   new ATLI { TliAutoNumber = 12, ThrAutonumber = 1, TliIteCode = "I2", TliPosotitaA = 1, TliIsDeleted = "d" },
+                   Line(9, 1, "I2", 1, 5, 5));
+            OITMP reopenedDeleted = TmpLine(9, 1, "I2", 1, 5, 5);
+            reopenedDeleted.TliIsDeleted = "d";
+            var lines = new List<OITMP> { TmpLine(10, 1, "I1", 3, 30, 27), TmpLine(11, 1, "I2", 0, 0, 0), TmpLine(-1, 1, "I2", 2, 10, 10), reopenedDeleted };
 
             Assert.Equal("ok", orders.SaveOrder(1, new OTMP { ThrAutonumber = 1, ThrCusCode = "C1", ThrPrsCode = "01" }, lines));
 

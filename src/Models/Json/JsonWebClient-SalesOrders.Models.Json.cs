@@ -32,6 +32,7 @@ namespace SalesOrders.Models.Json
   				HttpWebResponse httpResponse = (HttpWebResponse) await t;
 
 
+				using (httpResponse)
 				using (var memory = new MemoryStream())
 				{
 				   Stream responseStream = httpResponse.GetResponseStream();
@@ -86,6 +87,7 @@ namespace SalesOrders.Models.Json
                 HttpWebResponse httpResponse = (HttpWebResponse)await t;
 
 
+                using (httpResponse)
                 using (var memory = new MemoryStream())
 				{
 				   Stream responseStream = httpResponse.GetResponseStream();
