@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 // The part of Items that the XAML compiler generates, written by hand because that compiler
-// does not run on this build machine. The page's Connect is in Items.5.xaml.cs.
+// does not run on this build machine. The page's Connect is in Items.Connect.xaml.cs.
 namespace SalesOrders.Views
 {
     partial class Items

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 // The part of OrderItems that the XAML compiler generates, written by hand because that compiler
-// does not run on this build machine. Its Connect is in OrderItems.cs.
+// does not run on this build machine. Its Connect is in OrderItems.Connect.xaml.cs.
 namespace SalesOrders.Views
 {
     partial class OrderItems : global::Windows.UI.Xaml.Markup.IComponentConnector
