@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 namespace SalesOrders.Models
 {
     /// <summary>
-    /// Price list header keyed by TplCode; ATHR.ThrTPl holds a code of this length or less.
+    /// Payment terms keyed by TplCode; ATHR.ThrTPl holds a code of this length or less.
     /// </summary>
     [DataContract]
     public class ATPL

@@ -73,14 +73,14 @@ namespace SalesOrders.ViewModels
 
         public ASTP GetItemInfo(string itemCode)
         {
-            ASTP itemsList = null;
+            ASTP item = null;
 
             using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(SQLiteConnectionString.DBPath, false))
             {
-                itemsList = conn.Query<ASTP>("Select StpIteCode, StpIteDescription, StpCodeBarcode, StpMMO1, StpMMO2, StpMonadaA, StpMonadaB, StpVatPerCent, StpPriceXond, StpRemarks, StpSyntAB, StpYpoloipoA, StpYpoloipoB, StpEnal, StpIteCat, IsActive, IteCodeDescription, UnitPrice, DiscountA, DiscountB, UnitsA, UnitsB, TotalPrice, FinalPrice, TliAutoNumber, LineRemark, QtyFreeA, QtyFreeB, StpMonadaFreeA, StpMonadaFreeB, PriceChange, DiscountChange, Discount2Change, Zero, MinusKey, PlusKey, UnitAVisibility, UnitBVisibility From ASTP Where StpIteCode = ?", itemCode).FirstOrDefault();
+                item = conn.Query<ASTP>("Select StpIteCode, StpIteDescription, StpCodeBarcode, StpMMO1, StpMMO2, StpMonadaA, StpMonadaB, StpVatPerCent, StpPriceXond, StpRemarks, StpSyntAB, StpYpoloipoA, StpYpoloipoB, StpEnal, StpIteCat, IsActive, IteCodeDescription, UnitPrice, DiscountA, DiscountB, UnitsA, UnitsB, TotalPrice, FinalPrice, TliAutoNumber, LineRemark, QtyFreeA, QtyFreeB, StpMonadaFreeA, StpMonadaFreeB, PriceChange, DiscountChange, Discount2Change, Zero, MinusKey, PlusKey, UnitAVisibility, UnitBVisibility From ASTP Where StpIteCode = ?", itemCode).FirstOrDefault();
             }
 
-            return itemsList;
+            return item;
         }
 
         /// <summary>
@@ -136,23 +136,23 @@ namespace SalesOrders.ViewModels
             using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(SQLiteConnectionString.DBPath, false))
             {
                 string commandText = "";
-                string WhereIn = "";
+                string previousIteCode = "";
 
                 conn.BeginTransaction();
 
-                // Lines are read in TliAutoNumber order, and WhereIn holds the previous line's
+                // Lines are read in TliAutoNumber order, and previousIteCode holds the previous line's
                 // item code. A line that repeats the code of the line just before it is skipped,
                 // so the first of such a run wins. Repeats that are not adjacent still overwrite.
                 List<OITMP> myOrderHitem = conn.Query<OITMP>("Select * From OITMP Where ThrAutonumber = ? Order By TliAutoNumber", thrAutonumber).ToList();
 
                 foreach (OITMP hitem in myOrderHitem)
                 {
-                    if (WhereIn != hitem.TliIteCode)
+                    if (previousIteCode != hitem.TliIteCode)
                     {
                         commandText = "Update ASTP Set UnitPrice = ?, UnitsA = ?, UnitsB = ?, TotalPrice = ?, DiscountA = ?, DiscountB = ?, FinalPrice = ?, TliAutoNumber = ?, LineRemark = ?, QtyFreeA = ?, QtyFreeB = ? Where StpIteCode = ?";
                         conn.Execute(commandText, hitem.TliPrice, hitem.TliPosotitaA, hitem.TliPosotitaB, hitem.TliAjia, hitem.TliEkptosiPerCent, hitem.TliEkptosi2, hitem.TliKAjia, hitem.TliAutoNumber, hitem.TliLineRemark, hitem.TliPosotitaFreeA, hitem.TliPosotitaFreeB, hitem.TliIteCode);
                     }
-                    WhereIn = hitem.TliIteCode;
+                    previousIteCode = hitem.TliIteCode;
                 }
 
                 conn.Commit();
@@ -189,7 +189,7 @@ namespace SalesOrders.ViewModels
         {
             using (SQLite.SQLiteConnection conn = new SQLite.SQLiteConnection(SQLiteConnectionString.DBPath, false))
             {
-                OrderItemsVM myOitem = new OrderItemsVM();
+                OrderItemsVM orderItemsVM = new OrderItemsVM();
                 string commandText = "";
 
                 List<ASTP> astpLst = conn.Query<ASTP>("Select * From ASTP Where TliAutoNumber <> 0 or UnitsA > 0").ToList();
@@ -226,7 +226,7 @@ namespace SalesOrders.ViewModels
                         newOitem.ThrAutonumber = MyOrder.ThrAutonumber;
                         // The new line's id comes from GetMinOrderItemId, and the line is written
                         // with order number "0".
-                        newOitem.TliAutoNumber = myOitem.GetMinOrderItemId();
+                        newOitem.TliAutoNumber = orderItemsVM.GetMinOrderItemId();
                         newOitem.TliOrderNo = "0";
                         newOitem.TliPrsCode = MyOrder.ThrPrsCode;
                         newOitem.TliPrsSeira = MyOrder.ThrPrsSeira;

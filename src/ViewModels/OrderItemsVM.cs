@@ -328,25 +328,25 @@ namespace SalesOrders.ViewModels
         /// </summary>
         public int GetMinOrderItemId()
         {
-            int maxId = -1;
+            int minId = -1;
             using (var connection = new SQLiteConnection(SQLiteConnectionString.DBPath))
             {                
                 // The Count check comes before Min, because Min over an empty table would throw
                 // instead of returning a value.
                 if (connection.Table<OITMP>().Count() > 0)
                 {
-                    maxId = connection.Table<OITMP>().Min(m => m.TliAutoNumber);
-                    if (maxId < 0)
+                    minId = connection.Table<OITMP>().Min(m => m.TliAutoNumber);
+                    if (minId < 0)
                     {
-                        maxId = maxId - 1;
+                        minId = minId - 1;
                     }
                     else
                     {
-                        maxId = -1;
+                        minId = -1;
                     }
                 }
             }
-            return maxId;
+            return minId;
         }
 
 

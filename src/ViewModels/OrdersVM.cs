@@ -173,7 +173,7 @@ namespace SalesOrders.ViewModels
 
             // Atli
             string sqli = "";
-            string sqlitecode = "";
+            string iteCode = "";
             int ret3, ret4, ret5 = 0;
             Int32 liAutonumber = 0;
             Int32 newliAutonumber = 0;
@@ -205,7 +205,7 @@ namespace SalesOrders.ViewModels
                         for (int t = 0; t < orderitems.Count; t++)
                         {
                             liAutonumber = orderitems[t].TliAutoNumber;
-                            sqlitecode = orderitems[t].TliIteCode;
+                            iteCode = orderitems[t].TliIteCode;
 
                             // A line whose TliAutoNumber already exists in ATLI is updated in
                             // place, even when its quantities are zero or it is marked 'd'. The
@@ -214,7 +214,7 @@ namespace SalesOrders.ViewModels
                             if (checkatli != null)
                             {
                                 decimal fp = 0;
-                                var checkastp = db.Table<ASTP>().Where(c => c.StpIteCode == sqlitecode).SingleOrDefault();
+                                var checkastp = db.Table<ASTP>().Where(c => c.StpIteCode == iteCode).SingleOrDefault();
                                 if (checkastp != null)
                                 {
                                     fp = checkastp.StpVatPerCent;
@@ -277,7 +277,7 @@ namespace SalesOrders.ViewModels
                                 }
 
                                 decimal fp = 0;
-                                var checkastp = db.Table<ASTP>().Where(c => c.StpIteCode == sqlitecode).SingleOrDefault();
+                                var checkastp = db.Table<ASTP>().Where(c => c.StpIteCode == iteCode).SingleOrDefault();
                                 if (checkastp != null)
                                 {
                                     fp = checkastp.StpVatPerCent;
@@ -418,8 +418,8 @@ namespace SalesOrders.ViewModels
                                 }
 
                                 decimal fp = 0;
-                                sqlitecode = orderitems[t].TliIteCode;
-                                var checkastp = db.Table<ASTP>().Where(c => c.StpIteCode == sqlitecode).SingleOrDefault();
+                                iteCode = orderitems[t].TliIteCode;
+                                var checkastp = db.Table<ASTP>().Where(c => c.StpIteCode == iteCode).SingleOrDefault();
                                 if (checkastp != null)
                                 {
                                     fp = checkastp.StpVatPerCent;
@@ -531,7 +531,7 @@ namespace SalesOrders.ViewModels
 
             // Athr
             string neworderdt, newordertm;
-            int neworderid, newordernr, ret1, ret2, count = 0;
+            int neworderid, ret1, ret2, count = 0;
 
             // Atli
             Int32 newliautonumber = 0;
@@ -597,8 +597,8 @@ namespace SalesOrders.ViewModels
                             {
                                 result = "ok";
 
-                                var arra = db.Table<ATLI>().Where(c => c.ThrAutonumber == order.ThrAutonumber);
-                                foreach (var t in arra)
+                                var sourceLines = db.Table<ATLI>().Where(c => c.ThrAutonumber == order.ThrAutonumber);
+                                foreach (var t in sourceLines)
                                 {
                                     item = itemmng.GetItemInfo(t.TliIteCode);
                                     // Items that are not active are skipped without an error, so
@@ -700,7 +700,7 @@ namespace SalesOrders.ViewModels
                                 {
                                     result = "Η Παραγγελία " + (order.ThrOrderNo + " " + order.ThrDate).Trim() + " δεν μπορεί να αντιγραφεί. Δεν βρέθηκε κανένα Προϊόν Ενεργό.";
                                 }
-                                else if (arra.Count() != count) // Update on Athr totals
+                                else if (sourceLines.Count() != count) // Update on Athr totals
                                 {
                                     ret2 = db.Execute("Update ATHR Set ThrEkptosi = ?, ThrKAjia = ?, ThrFpa = ?, ThrSynolo = ? Where ThrAutonumber = ?", disc, ekptosiax, dapkaltos, sinolo, neworderid);
                                 }
@@ -766,8 +766,6 @@ namespace SalesOrders.ViewModels
         /// </summary>
         public string DeleteOrder(ATHR order)
         {
-            var itemsmng = new OrderItemsVM();
-
             int ret1;
             string result = "Δεν υπάρχει σύνδεση ...";
 

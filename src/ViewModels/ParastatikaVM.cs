@@ -20,9 +20,7 @@ namespace SalesOrders.ViewModels
             {
                 // Reads the whole APAR table and keeps only the first row, or null when the table
                 // is empty.
-                var result = (from c in db.Query<APAR>("Select * From APAR")
-                              select c).FirstOrDefault();
-                par = result;
+                par = db.Query<APAR>("Select * From APAR").FirstOrDefault();
 
             }
             return par;
@@ -56,9 +54,7 @@ namespace SalesOrders.ViewModels
             {
                 // A null code is bound as an empty string, so no row matches and the result is
                 // null rather than a query on NULL.
-                var result = (from c in db.Query<APRS>("Select PrsCode, PrsDescription, PrsSeira, PrsNumber From APRS Where PrsCode = ?", prsCode ?? "")
-                              select c).FirstOrDefault();
-                item = result;
+                item = db.Query<APRS>("Select PrsCode, PrsDescription, PrsSeira, PrsNumber From APRS Where PrsCode = ?", prsCode ?? "").FirstOrDefault();
 
             }
             return item;
@@ -67,24 +63,17 @@ namespace SalesOrders.ViewModels
         public string GetParastDescr(string prsCode)
         {
             string parsDescr = "";
-            var accConnection = new SQLiteConnection(SQLiteConnectionString.DBPath, false);
-
-            try
+            using (var accConnection = new SQLiteConnection(SQLiteConnectionString.DBPath, false))
             {
                 // Unlike GetParastatiko, a null code is passed as is; the comparison against null
                 // is then translated by SQLite-net rather than matched as an empty string.
-                APRS parastatikoCode = accConnection.Table<APRS>().Where(c => c.PrsCode == prsCode).FirstOrDefault();
-                if (parastatikoCode != null)
+                APRS parastatiko = accConnection.Table<APRS>().Where(c => c.PrsCode == prsCode).FirstOrDefault();
+                if (parastatiko != null)
                 {
                     // Label has the form "code: description"; for code "01" and description
                     // "Invoice" it yields "01: Invoice". Empty string when no row matches.
-                    parsDescr = parastatikoCode.PrsCode + ": " + parastatikoCode.PrsDescription;
+                    parsDescr = parastatiko.PrsCode + ": " + parastatiko.PrsDescription;
                 }
-            }
-            finally
-            {
-                if (accConnection != null)
-                    ((IDisposable)accConnection).Dispose();
             }
 
             return parsDescr;
@@ -114,9 +103,7 @@ namespace SalesOrders.ViewModels
             {
                 // Null code becomes an empty string; the first match is returned, or null when
                 // none.
-                var result = (from c in db.Query<ATPL>("Select TplCode, TplDescription From ATPL Where TplCode = ?", tplCode ?? "")
-                              select c).FirstOrDefault();
-                item = result;
+                item = db.Query<ATPL>("Select TplCode, TplDescription From ATPL Where TplCode = ?", tplCode ?? "").FirstOrDefault();
 
             }
             return item;

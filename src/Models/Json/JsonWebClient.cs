@@ -28,12 +28,10 @@ namespace SalesOrders.Models.Json
 				httpWebRequest.Method = "GET";
 				httpWebRequest.ContentType = "application/json;charset=UTF-8";
 				
-               var t = Task.Factory.FromAsync(httpWebRequest.BeginGetResponse, httpWebRequest.EndGetResponse, null);
-  				HttpWebResponse httpResponse = (HttpWebResponse) await t;
+				HttpWebResponse httpResponse = (HttpWebResponse) await Task.Factory.FromAsync(httpWebRequest.BeginGetResponse, httpWebRequest.EndGetResponse, null);
 
 
 				using (httpResponse)
-				using (var memory = new MemoryStream())
 				{
 				   Stream responseStream = httpResponse.GetResponseStream();
 				   StreamReader streamReader = new StreamReader(responseStream);
@@ -59,11 +57,10 @@ namespace SalesOrders.Models.Json
 			try
 			{
 				string result;
-				string finalurl=url;
 				System.Diagnostics.Debug.WriteLine("dev trace URL request:"+url);
 				System.Diagnostics.Debug.WriteLine("dev trace JSON request length:"+(json == null ? 0 : json.Length));
 
-				Uri requestUri = new Uri(finalurl);
+				Uri requestUri = new Uri(url);
 				HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(requestUri);
 
 				httpWebRequest.Method = "POST";
@@ -72,23 +69,19 @@ namespace SalesOrders.Models.Json
 				// A null json throws here and ends in the catch, returning the error text.
 				byte[] bytes = Encoding.UTF8.GetBytes(json);
 
-				Task<Stream> task = httpWebRequest.GetRequestStreamAsync();
-
 				// The request body must be written and the stream closed before the response is
 				// requested.
-				using (Stream stream = await task)
+				using (Stream stream = await httpWebRequest.GetRequestStreamAsync())
 				{
 					await stream.WriteAsync(bytes, 0, bytes.Length);
 
 				}
 				
 				
-				var t = Task.Factory.FromAsync(httpWebRequest.BeginGetResponse, httpWebRequest.EndGetResponse, null);
-                HttpWebResponse httpResponse = (HttpWebResponse)await t;
+                HttpWebResponse httpResponse = (HttpWebResponse)await Task.Factory.FromAsync(httpWebRequest.BeginGetResponse, httpWebRequest.EndGetResponse, null);
 
 
                 using (httpResponse)
-                using (var memory = new MemoryStream())
 				{
 				   Stream responseStream = httpResponse.GetResponseStream();
 				   StreamReader streamReader = new StreamReader(responseStream);
