@@ -77,7 +77,7 @@ namespace SalesOrders
 
         public static LoginResult LoginResultData;      // Web Service Login Result Data for Version 1
 
-        public static string pPrintXXX { set; get; } // Print Document
+        public static string PrintDocument { set; get; } // Print Document
 
         public static DispatcherTimer timer;            // Clock of every page
         public static DateTimeFormatter dateFormater;   // Clock date

@@ -232,7 +232,7 @@ namespace SalesOrders.Views
         void timer_Tick(object sender, object e)
         {
             // Shows the date and time separated by three spaces, using the app-wide formatters.
-            curdate.Text = App.dateFormater.Format(DateTime.Now).ToString() + "   " + App.timeFormater.Format(DateTime.Now).ToString();
+            curdate.Text = App.dateFormater.Format(DateTime.Now) + "   " + App.timeFormater.Format(DateTime.Now);
         }
 
         void Current_SizeChanged(object sender, WindowSizeChangedEventArgs e)
@@ -283,9 +283,9 @@ namespace SalesOrders.Views
             }
             else
             {
-                var localSettings = ApplicationData.Current.RoamingSettings;
+                var roamingSettings = ApplicationData.Current.RoamingSettings;
 
-                if ((!localSettings.Values.ContainsKey("Url")) || (!localSettings.Values.ContainsKey("UserId")) || (!localSettings.Values.ContainsKey("Password")))
+                if ((!roamingSettings.Values.ContainsKey("Url")) || (!roamingSettings.Values.ContainsKey("UserId")) || (!roamingSettings.Values.ContainsKey("Password")))
                 {
                     var dialog = new MessageDialog("Πρέπει να επιστρέψτε στην οθόνη εισαγωγής και να εισάγετε πάλι Χρήστη και Κωδικό ...");
 
@@ -293,7 +293,7 @@ namespace SalesOrders.Views
                 }
                 else
                 {
-                    if ((localSettings.Values["Url"].ToString() == "") || (localSettings.Values["UserId"].ToString() == "") || (localSettings.Values["Password"].ToString() == ""))
+                    if ((roamingSettings.Values["Url"].ToString() == "") || (roamingSettings.Values["UserId"].ToString() == "") || (roamingSettings.Values["Password"].ToString() == ""))
                     {
                         var dialog = new MessageDialog("Πρέπει να επιστρέψτε στην οθόνη εισαγωγής και να εισάγετε πάλι Χρήστη και Κωδικό ...");
 
@@ -331,9 +331,9 @@ namespace SalesOrders.Views
                         // A separate pooled instance, local to this click, is taken for the sync
                         // and returned right after it finishes. This holds whether the sync
                         // succeeds or fails.
-                        Synchronization SYNC = syncOP.GetObject();
+                        Synchronization clickSync = syncOP.GetObject();
 
-                        sync = await SYNC.Synchronize(localSettings.Values["Url"].ToString(), localSettings.Values["UserId"].ToString(),  localSettings.Values["Password"].ToString());
+                        sync = await clickSync.Synchronize(roamingSettings.Values["Url"].ToString(), roamingSettings.Values["UserId"].ToString(),  roamingSettings.Values["Password"].ToString());
 
                         // The controls are restored before the result is checked, so the page
                         // becomes usable again on both outcomes.
@@ -357,7 +357,7 @@ namespace SalesOrders.Views
 
                         OrdList.Visibility = Windows.UI.Xaml.Visibility.Visible;
 
-                        syncOP.PutObject(SYNC);
+                        syncOP.PutObject(clickSync);
 
                         // Only a successful sync reloads the customers. On failure the list stays
                         // detached until the user picks a list again.

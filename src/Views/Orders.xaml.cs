@@ -119,10 +119,10 @@ namespace SalesOrders.Views
 
             Storyboard sb = new Storyboard();
 
-            DoubleAnimation animation5 = new DoubleAnimation() { From = -1000, To = 0, Duration = TimeSpan.FromSeconds(0.2) };
-            Storyboard.SetTarget(animation5, translate);
-            Storyboard.SetTargetProperty(animation5, "X");
-            sb.Children.Add(animation5);
+            DoubleAnimation animation = new DoubleAnimation() { From = -1000, To = 0, Duration = TimeSpan.FromSeconds(0.2) };
+            Storyboard.SetTarget(animation, translate);
+            Storyboard.SetTargetProperty(animation, "X");
+            sb.Children.Add(animation);
             sb.Begin();
         }
 
@@ -156,10 +156,6 @@ namespace SalesOrders.Views
             ord = null;
             ordersList = null;
             sortingOrders = null;
-
-            CustomerInfo = null;
-            ItemInfo = null;
-            ord = null;
         }
 
         private void Current_SizeChanged(object sender, WindowSizeChangedEventArgs e)
@@ -187,15 +183,6 @@ namespace SalesOrders.Views
 
             if (cusCode == null)
             {
-                if (OrdSortPopup.IsOpen)
-                {
-                    OrdSortPopup.IsOpen = false;
-                }
-                if (CustInfoPopup.IsOpen)
-                {
-                    CustInfoPopup.IsOpen = false;
-                }
-
                 Frame.GoBack();
                 return;
             }
@@ -502,16 +489,10 @@ namespace SalesOrders.Views
                 OrdSortPopup.IsOpen = false;
             }
 
-            if (OrdSortPopup.IsOpen)
-            {
-                OrdSortPopup.IsOpen = false;
-            }
-
             SolidColorBrush sbTrans = new SolidColorBrush(Colors.Transparent);
-            SolidColorBrush sbGray = new SolidColorBrush(Colors.Transparent); sbGray.Color = Color.FromArgb(255, 245, 215, 255);
+            SolidColorBrush sbSelected = new SolidColorBrush(Colors.Transparent); sbSelected.Color = Color.FromArgb(255, 245, 215, 255);
 
             ord = OrdListView.SelectedItem;
-            int idx = OrdListView.SelectedIndex;
 
             if (ord == null)
             {
@@ -525,10 +506,10 @@ namespace SalesOrders.Views
             Grid gr = null;
             ATHR o = (ATHR)ord;
             var lvi = (ListViewItem)(OrdListView.ContainerFromItem(ord));
-            List<ContentPresenter> childers = FindChildren<ContentPresenter>(lvi);
-            if (childers != null && childers.Count > 0)
+            List<ContentPresenter> presenters = FindChildren<ContentPresenter>(lvi);
+            if (presenters != null && presenters.Count > 0)
             {
-                List<Button> btns = FindChildren<Button>(childers[0]);
+                List<Button> btns = FindChildren<Button>(presenters[0]);
                 if (btns != null && btns.Count > 0)
                 {
                     for (int i = 0; i < btns.Count; i++)
@@ -559,7 +540,7 @@ namespace SalesOrders.Views
                                         DelOrder.Visibility = Visibility.Visible;
                                         CopyOrder.Visibility = Visibility.Collapsed;
                                         SendOrder.Visibility = Visibility.Collapsed;
-                                        gr.Background = sbGray;
+                                        gr.Background = sbSelected;
                                         return;
                                     }
                                 }
@@ -612,7 +593,7 @@ namespace SalesOrders.Views
                 }
                 else
                 {
-                    IUICommand command = await (new MessageDialog(result).ShowAsync());
+                    await new MessageDialog(result).ShowAsync();
                 }
             }
         }
@@ -632,7 +613,7 @@ namespace SalesOrders.Views
             connection = IC.InternetConnectionCheck();
             if (connection != "ok")
             {
-                IUICommand command = await (new MessageDialog(connection).ShowAsync());
+                await new MessageDialog(connection).ShowAsync();
             }
             else
             {
@@ -641,13 +622,12 @@ namespace SalesOrders.Views
                     !roamingSettings.Values.ContainsKey("UserId") ||
                     !roamingSettings.Values.ContainsKey("Password"))
                 {
-                    IUICommand command = await (new MessageDialog("Η Αποστολή απέτυχε. Ο Χρήστης έχει αποσυνδεθεί, πρέπει να εισάγετε πάλι Χρήστη και Κωδικό ...").ShowAsync());
+                    await new MessageDialog("Η Αποστολή απέτυχε. Ο Χρήστης έχει αποσυνδεθεί, πρέπει να εισάγετε πάλι Χρήστη και Κωδικό ...").ShowAsync();
                 }
                 else
                 {
                     // serialize
                     JsonWebClient wc = new JsonWebClient();
-                    JsonDeserialization jd = new JsonDeserialization();
 
                     Regex regexEncoding = new Regex(@"\\u([0-9A-Fa-f]{4})");
 
@@ -661,14 +641,14 @@ namespace SalesOrders.Views
                     ATHR order = ordersList.First(p => p.ThrAutonumber == thrAutonumber);
                     if (order == null)
                     {
-                        IUICommand command = await (new MessageDialog("Η Αποστολή απέτυχε. Πιθανόν η τρέχουσα Παραγγελία έχει διαγραφεί ...").ShowAsync());
+                        await new MessageDialog("Η Αποστολή απέτυχε. Πιθανόν η τρέχουσα Παραγγελία έχει διαγραφεί ...").ShowAsync();
                     }
                     else
                     {
                         CustomerInfo = customersVM.GetCustomer(order.ThrCusCode);
                         if (CustomerInfo.IsActive != "1")
                         {
-                            IUICommand command = await (new MessageDialog("Η Αποστολή δεν μπορεί να γίνει, γιατί ο Πελάτης της Παραγγελίας δεν είναι Ενεργός ...").ShowAsync());
+                            await new MessageDialog("Η Αποστολή δεν μπορεί να γίνει, γιατί ο Πελάτης της Παραγγελίας δεν είναι Ενεργός ...").ShowAsync();
                         }
                         else
                         {
@@ -696,12 +676,12 @@ namespace SalesOrders.Views
                                 + "\"ThrItems\": [";
 
                             int act = 0;
-                            string icode = "";
+                            string inactiveItemCodes = "";
 
                             List<ATLI> orderitems = orderitemsVM.GetOrderItemsByOrdAtli(thrAutonumber);
                             if (orderitems.Count == 0)
                             {
-                                IUICommand command = await (new MessageDialog("Η Αποστολή δεν μπορεί να γίνει, γιατί η Παραγγελία δεν έχει γραμμές ...").ShowAsync());
+                                await new MessageDialog("Η Αποστολή δεν μπορεί να γίνει, γιατί η Παραγγελία δεν έχει γραμμές ...").ShowAsync();
                             }
                             else
                             {
@@ -716,13 +696,13 @@ namespace SalesOrders.Views
                                     }
                                     else
                                     {
-                                        if (icode == "")
+                                        if (inactiveItemCodes == "")
                                         {
-                                            icode = orderitems[i].TliIteCode;
+                                            inactiveItemCodes = orderitems[i].TliIteCode;
                                         }
                                         else
                                         {
-                                            icode = icode + ", " + orderitems[i].TliIteCode;
+                                            inactiveItemCodes = inactiveItemCodes + ", " + orderitems[i].TliIteCode;
                                         }
                                     }
 
@@ -756,28 +736,25 @@ namespace SalesOrders.Views
 
                                 objectString += "],\"ThrSynolo\": \"" + order.ThrSynolo.ToString().Replace(",", ".") + "\",\"ThrTime\": \"" + order.ThrTime.Trim() + "\",\"ThrParag\": \"\"}";
 
-                                if (icode != "")
+                                if (inactiveItemCodes != "")
                                 {
-                                    IUICommand command = await (new MessageDialog("Η Αποστολή δεν μπορεί να γίνει, γιατί η Παραγγελία περιέχει μη ενεργά Είδη: " + icode + ".").ShowAsync());
+                                    await new MessageDialog("Η Αποστολή δεν μπορεί να γίνει, γιατί η Παραγγελία περιέχει μη ενεργά Είδη: " + inactiveItemCodes + ".").ShowAsync();
                                 }
                                 else
                                 {
                                     if (AreQtiesNOK)
                                     {
-                                        IUICommand command = await (new MessageDialog("Η Αποστολή δεν μπορεί να γίνει, γιατί η Παραγγελία περιέχει Είδη με μηδενικές Ποσότητες ...").ShowAsync());
+                                        await new MessageDialog("Η Αποστολή δεν μπορεί να γίνει, γιατί η Παραγγελία περιέχει Είδη με μηδενικές Ποσότητες ...").ShowAsync();
                                     }
                                     else
                                     {
                                         string url = "http://" + roamingSettings.Values["Url"].ToString() + "sendorders.php";
                                         string postData = "login=" + Uri.EscapeDataString(roamingSettings.Values["UserId"].ToString()) + "&password=" + Uri.EscapeDataString(roamingSettings.Values["Password"].ToString()) + "&jathr=" + Uri.EscapeDataString(objectString);
-                                        var results = await wc.HttpRequestSend(url, postData);
-
-                                        var result = results;
-                                        string retString = result;
+                                        string retString = await wc.HttpRequestSend(url, postData);
 
                                         if (retString.Trim() == "[]")
                                         {
-                                            IUICommand command = await (new MessageDialog("Η Αποστολή απέτυχε ..." + "\n" + retString).ShowAsync());
+                                            await new MessageDialog("Η Αποστολή απέτυχε ..." + "\n" + retString).ShowAsync();
                                         }
                                         else if (retString.Length > 10)
                                         {
@@ -795,7 +772,7 @@ namespace SalesOrders.Views
                                             }
                                             else
                                             {
-                                                IUICommand command = await (new MessageDialog("Η Αποστολή απέτυχε ..." + "\n" + retString).ShowAsync());
+                                                await new MessageDialog("Η Αποστολή απέτυχε ..." + "\n" + retString).ShowAsync();
                                             }
                                         }
                                     }
@@ -832,7 +809,7 @@ namespace SalesOrders.Views
                 }
                 else
                 {
-                    IUICommand command = await (new MessageDialog(result).ShowAsync());
+                    await new MessageDialog(result).ShowAsync();
                 }
             }
 
