@@ -37,14 +37,14 @@ namespace SalesOrders.Views
             SolidColorBrush backColor = new SolidColorBrush(Windows.UI.Colors.Transparent);
             backColor.Color = Windows.UI.Color.FromArgb(255, 215, 240, 250);
 
-            TextBox stp = (TextBox)sender;
+            TextBox senderBox = (TextBox)sender;
             String stpIteCode = null;
-            if (stp.Tag != null) {
-                stpIteCode = (stp.Tag).ToString();
+            if (senderBox.Tag != null) {
+                stpIteCode = (senderBox.Tag).ToString();
             }
-            grid = (Grid)stp.Parent;
+            grid = (Grid)senderBox.Parent;
 
-            if (stp.Tag != null && grid != null)
+            if (senderBox.Tag != null && grid != null)
             {
                 // The line is found by matching the TextBox Tag against StpIteCode.
                 ASTP item = itemsList.First(p => p.StpIteCode == stpIteCode);
@@ -112,8 +112,8 @@ namespace SalesOrders.Views
                     // The two discounts stack: discB applies to the amount already reduced by
                     // discA. For example, 54.00 less 10% is 48.60, and less 5% more is 46.17, not
                     // the 45.90 that a single 15% would give. Only the final result is rounded.
-                    string fpa = (Convert.ToDecimal(totalprice.Text) - Convert.ToDecimal(totalprice.Text) * (Convert.ToDecimal(discA.Text) / 100)).ToString();
-                    finalprice.Text = Math.Round(Convert.ToDecimal(fpa) - Convert.ToDecimal(fpa) * (Convert.ToDecimal(discB.Text) / 100), 2).ToString();
+                    string afterDiscA = (Convert.ToDecimal(totalprice.Text) - Convert.ToDecimal(totalprice.Text) * (Convert.ToDecimal(discA.Text) / 100)).ToString();
+                    finalprice.Text = Math.Round(Convert.ToDecimal(afterDiscA) - Convert.ToDecimal(afterDiscA) * (Convert.ToDecimal(discB.Text) / 100), 2).ToString();
                     // A line with any quantity is expanded. Row heights 1 and 0 mark collapsed
                     // rows and become 23 and 37. The block below reverses exactly this mapping, so
                     // rows with other heights are never touched.

@@ -13,8 +13,6 @@ namespace SalesOrders.Views
     {
         void ItemsListView_ItemClick(object sender, Windows.UI.Xaml.Controls.ItemClickEventArgs e)
         {
-            SolidColorBrush LightBlueBrush = new SolidColorBrush(Colors.Transparent);
-
             // ContainerFromItem can return null when the row's container has not been created yet,
             // for example while the list is virtualised.
             ListViewItem ListItem = (ListViewItem)ItemsListView.ContainerFromItem(e.ClickedItem);
@@ -220,7 +218,7 @@ namespace SalesOrders.Views
             if (ItemsSortPopup.IsOpen) { ItemsSortPopup.IsOpen = false; }
             if (CategItemsPopup.IsOpen) { CategItemsPopup.IsOpen = false; }
 
-            SolidColorBrush LightBlueBrush = new SolidColorBrush(Colors.Transparent);
+            SolidColorBrush noBackColor = new SolidColorBrush(Colors.Transparent);
             Button bt = (Button)sender;
             Grid grid = (Grid)bt.Parent;
 
@@ -281,9 +279,9 @@ namespace SalesOrders.Views
                     finalprice.Text = "0";
                 }
             
-                var status = false;
+                var quantityChanged = false;
                 // Nothing is recalculated when both quantities are already zero. In that case
-                // status stays false, so the order line is neither changed nor removed.
+                // quantityChanged stays false, so the order line is neither changed nor removed.
                 if (Convert.ToDecimal(unitsA.Text) > 0 || Convert.ToDecimal(unitsB.Text) > 0)
                 {
                     // MmoAB "1" selects the CheckSyntAB rule. Any other value uses CheckUnitsAB.
@@ -336,16 +334,16 @@ namespace SalesOrders.Views
                     // The line total always uses the first unit, even when the user counts in the
                     // second. For example, 24 × 1.25 = 30.00, rounded to 2 places.
                     totalprice.Text = (Math.Round(Convert.ToDecimal(unitsA.Text) * Convert.ToDecimal(unitprice.Text), 2)).ToString();
-                    string tmp;
+                    string afterDiscA;
                     // The discounts are applied one after the other, not added together. Discount
                     // A is applied to the total, with no rounding in between.
-                    tmp = (Convert.ToDecimal(totalprice.Text) - (Convert.ToDecimal(totalprice.Text) * (Convert.ToDecimal(discA.Text) / 100))).ToString();
+                    afterDiscA = (Convert.ToDecimal(totalprice.Text) - (Convert.ToDecimal(totalprice.Text) * (Convert.ToDecimal(discA.Text) / 100))).ToString();
                     // Discount B is applied to the result of discount A and then rounded to 2
                     // places. For example, 30.00 less 10% is 27.00, and less 5% is 25.65, where a
                     // combined 15% would give 25.50.
-                    finalprice.Text = (Math.Round(Convert.ToDecimal(tmp) - (Convert.ToDecimal(tmp) * (Convert.ToDecimal(discB.Text) / 100)),2)).ToString();
+                    finalprice.Text = (Math.Round(Convert.ToDecimal(afterDiscA) - (Convert.ToDecimal(afterDiscA) * (Convert.ToDecimal(discB.Text) / 100)),2)).ToString();
          
-                   status = true;
+                   quantityChanged = true;
 
                     // Only an existing order line is updated here. If the item is not in the new
                     // order yet, pressing minus does not add it.
@@ -390,9 +388,9 @@ namespace SalesOrders.Views
 
                 }
                 // When both quantities reach zero, the row is closed and the item leaves the
-                // order. This needs status, because a press on a row that was already at zero must
+                // order. This needs quantityChanged, because a press on a row that was already at zero must
                 // not act.
-                if (status == true && Convert.ToDecimal(unitsA.Text) == 0 && Convert.ToDecimal(unitsB.Text) == 0)
+                if (quantityChanged == true && Convert.ToDecimal(unitsA.Text) == 0 && Convert.ToDecimal(unitsB.Text) == 0)
                 {
                     foreach (var row in grid.RowDefinitions)
                     { 
@@ -470,7 +468,7 @@ namespace SalesOrders.Views
 
                     // The row background goes back to transparent, which clears the colour that
                     // marks an ordered item.
-                    grid.Background = LightBlueBrush;
+                    grid.Background = noBackColor;
                         
                     // The line is removed by item code, so any line with that code counts. Only
                     // the first match is removed.

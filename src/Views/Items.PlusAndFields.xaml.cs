@@ -30,14 +30,14 @@ namespace SalesOrders.Views
 
             // Highlight brush for a row that has gained an order line. The transparent starting
             // color is replaced by the ARGB value on the next line.
-            SolidColorBrush outlineColor = new SolidColorBrush(Windows.UI.Colors.Transparent);
-            outlineColor.Color = Windows.UI.Color.FromArgb(255, 215, 240, 250);
+            SolidColorBrush backColor = new SolidColorBrush(Windows.UI.Colors.Transparent);
+            backColor.Color = Windows.UI.Color.FromArgb(255, 215, 240, 250);
 
-            Button stpiteroot = (Button)sender;
-            string stpIteCode = stpiteroot.Tag.ToString();
+            Button plusButton = (Button)sender;
+            string stpIteCode = plusButton.Tag.ToString();
             // The button's parent grid is kept in the page-level field, and all row controls below
             // are found by name within it.
-            grid = (Grid)stpiteroot.Parent;
+            grid = (Grid)plusButton.Parent;
 
             // First throws when no item carries the button's Tag code. The Tag on each plus button
             // must therefore hold a code that exists in itemsList.
@@ -97,8 +97,8 @@ namespace SalesOrders.Views
 
                 // Captures both unit counts before the increment. The check further down uses them
                 // to tell a row's first add from zero apart from a later add to an existing line.
-                var firstunit1 = Convert.ToDecimal(unitsA.Text);
-                var firstunit2 = Convert.ToDecimal(unitsB.Text);
+                var unitsABefore = Convert.ToDecimal(unitsA.Text);
+                var unitsBBefore = Convert.ToDecimal(unitsB.Text);
 
                 // Thelw na auksithei to plithos monadas anektika analogws an oi sygk.monadwn einai diaforetikes i oxi kai tis proipotheseis gia AB metabliti monada
                 if (ParamInfo.MmoAB == "1" )//"Yes Simultaneous"
@@ -145,12 +145,12 @@ namespace SalesOrders.Views
                 // discB 5, this gives 100 → 90 → 85.50. Only the final value is rounded to 2
                 // decimals.
                 var fprice = Convert.ToDecimal(totalprice.Text) - ((Convert.ToDecimal(totalprice.Text)) * (Convert.ToDecimal(discA.Text) / 100));
-                finalprice.Text = (Math.Round(Convert.ToDecimal(fprice) - ((Convert.ToDecimal(fprice)) * (Convert.ToDecimal(discB.Text) / 100)), 2)).ToString();
+                finalprice.Text = (Math.Round(fprice - (fprice * (Convert.ToDecimal(discB.Text) / 100)), 2)).ToString();
 
                 // Runs only when the row went from zero in both units to a positive amount. Only
                 // then is the row expanded and a new order line created. Every later click takes
                 // the else branch and updates the existing line.
-                if (firstunit1 == 0 && firstunit2 == 0 && (Convert.ToDecimal(unitsA.Text) > 0 || Convert.ToDecimal(unitsB.Text) > 0))
+                if (unitsABefore == 0 && unitsBBefore == 0 && (Convert.ToDecimal(unitsA.Text) > 0 || Convert.ToDecimal(unitsB.Text) > 0))
                 {
                     foreach (RowDefinition row in grid.RowDefinitions) // Desmeuse ola ta fields
                     {
@@ -166,12 +166,12 @@ namespace SalesOrders.Views
                         }
                     }
 
-                    var firstunit = (TextBlock)grid.FindName("textBlock_qtyfA");
-                    var firstunit2t = (TextBlock)grid.FindName("textBlock_qtyfB");
-                    var firstdiscount = (TextBlock)grid.FindName("textBlock_discA");
-                    var firstdiscount2 = (TextBlock)grid.FindName("textBlock_discB");
-                    var total = (TextBlock)grid.FindName("textBlock_totalprice");
-                    var final = (TextBlock)grid.FindName("textBlock_finalprice"); ;
+                    var textBlock_qtyfA = (TextBlock)grid.FindName("textBlock_qtyfA");
+                    var textBlock_qtyfB = (TextBlock)grid.FindName("textBlock_qtyfB");
+                    var textBlock_discA = (TextBlock)grid.FindName("textBlock_discA");
+                    var textBlock_discB = (TextBlock)grid.FindName("textBlock_discB");
+                    var textBlock_totalprice = (TextBlock)grid.FindName("textBlock_totalprice");
+                    var textBlock_finalprice = (TextBlock)grid.FindName("textBlock_finalprice");
 
                     if (lineremark.Visibility == Visibility.Collapsed)
                         lineremark.Visibility = Visibility.Visible;
@@ -179,42 +179,42 @@ namespace SalesOrders.Views
                     // visible on this row.
                     if (unitsA.Visibility == Visibility.Visible)
                     {
-                        if (firstunit.Visibility == Visibility.Collapsed)
-                            firstunit.Visibility = Visibility.Visible;
+                        if (textBlock_qtyfA.Visibility == Visibility.Collapsed)
+                            textBlock_qtyfA.Visibility = Visibility.Visible;
                         if (qtyfA.Visibility == Visibility.Collapsed)
                             qtyfA.Visibility = Visibility.Visible;
                     }
                     if (unitsB.Visibility == Visibility.Visible)
                     {
-                        if (firstunit2t.Visibility == Visibility.Collapsed)
-                            firstunit2t.Visibility = Visibility.Visible;
+                        if (textBlock_qtyfB.Visibility == Visibility.Collapsed)
+                            textBlock_qtyfB.Visibility = Visibility.Visible;
                         if (qtyfB.Visibility == Visibility.Collapsed)
                             qtyfB.Visibility = Visibility.Visible;
                     }
 
-                    if (firstdiscount.Visibility == Visibility.Collapsed)
-                        firstdiscount.Visibility = Visibility.Visible;
+                    if (textBlock_discA.Visibility == Visibility.Collapsed)
+                        textBlock_discA.Visibility = Visibility.Visible;
                     if (discA.Visibility == Visibility.Collapsed)
                         discA.Visibility = Visibility.Visible;
-                    if (firstdiscount2.Visibility == Visibility.Collapsed)
-                        firstdiscount2.Visibility = Visibility.Visible;
+                    if (textBlock_discB.Visibility == Visibility.Collapsed)
+                        textBlock_discB.Visibility = Visibility.Visible;
                     if (discB.Visibility == Visibility.Collapsed)
                         discB.Visibility = Visibility.Visible;
-                    if (total.Visibility == Visibility.Collapsed)
-                        total.Visibility = Visibility.Visible;
+                    if (textBlock_totalprice.Visibility == Visibility.Collapsed)
+                        textBlock_totalprice.Visibility = Visibility.Visible;
                     if (totalprice.Visibility == Visibility.Collapsed)
                         totalprice.Visibility = Visibility.Visible;
-                    if (final.Visibility == Visibility.Collapsed)
-                        final.Visibility = Visibility.Visible;
+                    if (textBlock_finalprice.Visibility == Visibility.Collapsed)
+                        textBlock_finalprice.Visibility = Visibility.Visible;
                     if (finalprice.Visibility == Visibility.Collapsed)
                         finalprice.Visibility = Visibility.Visible;
 
-                    grid.Background = outlineColor;
+                    grid.Background = backColor;
 
                     // Lines are matched by item code, so the order holds at most one line per
                     // item. If a line already exists, no duplicate is added.
-                    OITMP myS1 = neworderitemsList.FirstOrDefault(n => n.TliIteCode == item.StpIteCode);
-                    if (myS1 == null)
+                    OITMP existingLine = neworderitemsList.FirstOrDefault(n => n.TliIteCode == item.StpIteCode);
+                    if (existingLine == null)
                     {
                         OITMP neworderitem = new OITMP();
 
@@ -262,20 +262,20 @@ namespace SalesOrders.Views
                 {
                     // When no line exists for this item, nothing is updated here. The item's unit
                     // fields and the view model are still updated below.
-                    OITMP myS2 = neworderitemsList.FirstOrDefault(n => n.TliIteCode == item.StpIteCode);
-                    if (myS2 != null)
+                    OITMP existingLine = neworderitemsList.FirstOrDefault(n => n.TliIteCode == item.StpIteCode);
+                    if (existingLine != null)
                     {
-                        myS2.TliIteCode = item.StpIteCode;
-                        myS2.TliPrice = Convert.ToDecimal(unitprice.Text);
-                        myS2.TliPosotitaA = Convert.ToDecimal(unitsA.Text); ;
-                        myS2.TliPosotitaB = Convert.ToDecimal(unitsB.Text);
-                        myS2.TliAjia = Convert.ToDecimal(totalprice.Text); ;
-                        myS2.TliEkptosiPerCent = Convert.ToDecimal(discA.Text);
-                        myS2.TliEkptosi2 = Convert.ToDecimal(discB.Text);
-                        myS2.TliKAjia = Convert.ToDecimal(finalprice.Text);
-                        myS2.TliLineRemark = lineremark.Text;
-                        myS2.TliPosotitaFreeA = Convert.ToDecimal(qtyfA.Text);
-                        myS2.TliPosotitaFreeB = Convert.ToDecimal(qtyfB.Text);
+                        existingLine.TliIteCode = item.StpIteCode;
+                        existingLine.TliPrice = Convert.ToDecimal(unitprice.Text);
+                        existingLine.TliPosotitaA = Convert.ToDecimal(unitsA.Text);
+                        existingLine.TliPosotitaB = Convert.ToDecimal(unitsB.Text);
+                        existingLine.TliAjia = Convert.ToDecimal(totalprice.Text);
+                        existingLine.TliEkptosiPerCent = Convert.ToDecimal(discA.Text);
+                        existingLine.TliEkptosi2 = Convert.ToDecimal(discB.Text);
+                        existingLine.TliKAjia = Convert.ToDecimal(finalprice.Text);
+                        existingLine.TliLineRemark = lineremark.Text;
+                        existingLine.TliPosotitaFreeA = Convert.ToDecimal(qtyfA.Text);
+                        existingLine.TliPosotitaFreeB = Convert.ToDecimal(qtyfB.Text);
                     }
                 }
 

@@ -26,7 +26,7 @@ namespace SalesOrders.Views
         /// its code/description text; the match is case-sensitive, so it relies on that text being
         /// upper case too.
         /// </summary>
-        bool fo(SalesOrders.Models.ASTP x)
+        bool MatchesQuery(SalesOrders.Models.ASTP x)
         {
             return Query_Text.ToUpper().Split(' ').All(x.IteCodeDescription.Contains);
         }
@@ -47,19 +47,17 @@ namespace SalesOrders.Views
             Windows.UI.Xaml.Media.SolidColorBrush whiteBrush = new Windows.UI.Xaml.Media.SolidColorBrush(Colors.White);
             Windows.UI.Xaml.Media.SolidColorBrush blueBrush = new Windows.UI.Xaml.Media.SolidColorBrush(Colors.Blue);
             Windows.UI.Xaml.Media.SolidColorBrush redBrush = new Windows.UI.Xaml.Media.SolidColorBrush(Colors.Red);
-            // The "yellow" warning foreground is actually white, so a rejected field shows white
-            // text on red.
-            Windows.UI.Xaml.Media.SolidColorBrush yellowBrush = new Windows.UI.Xaml.Media.SolidColorBrush(Colors.White);
+            Windows.UI.Xaml.Media.SolidColorBrush warningBrush = new Windows.UI.Xaml.Media.SolidColorBrush(Colors.White);
             decimal discAper = 0;
             decimal discBper = 0;
 
-            TextBox TexBox = (TextBox)sender;
+            TextBox senderBox = (TextBox)sender;
             String stpIteCode = null;
             // The Tag carries the item code of the row; without it the row cannot be matched to an
             // item and nothing is checked.
-            if (TexBox.Tag != null) stpIteCode = TexBox.Tag.ToString();
-            grid = (Grid)TexBox.Parent;
-            if (TexBox.Tag != null && grid != null)
+            if (senderBox.Tag != null) stpIteCode = senderBox.Tag.ToString();
+            grid = (Grid)senderBox.Parent;
+            if (senderBox.Tag != null && grid != null)
             {
                 TextBox qtyTB = (TextBox)grid.FindName(fieldName);
                 if (qtyTB.Text != null && qtyTB.Text != "")
@@ -84,22 +82,22 @@ namespace SalesOrders.Views
                             // Only the discount fields have the 100 ceiling; other fields matching
                             // the pattern are accepted as typed.
                             if ((fieldName == "discA") || (fieldName == "discB"))
-                                if (Convert.ToDecimal(qtyTB.Text) > (Convert.ToDecimal(100)))
+                                if (Convert.ToDecimal(qtyTB.Text) > 100)
                                 {
                                     qtyTB.Background = redBrush;
-                                    qtyTB.Foreground = yellowBrush;
-                                    var messageDialog2 = new MessageDialog("Η Έκπτωση δεν πρέπει να υπερβαίνει το 100% ...");
-                                    await messageDialog2.ShowAsync();
+                                    qtyTB.Foreground = warningBrush;
+                                    var messageDialog = new MessageDialog("Η Έκπτωση δεν πρέπει να υπερβαίνει το 100% ...");
+                                    await messageDialog.ShowAsync();
                                     qtyTB.Background = whiteBrush;
                                     qtyTB.Foreground = blueBrush;
-                                    var OITMP = neworderitemsList.FirstOrDefault(n => n.TliIteCode == item.StpIteCode);
-                                    if (OITMP != null)
+                                    var orderLine = neworderitemsList.FirstOrDefault(n => n.TliIteCode == item.StpIteCode);
+                                    if (orderLine != null)
                                     {
                                         // The restored value is overwritten by the blank-out
                                         // below, so the field always ends empty after this
                                         // warning.
-                                        if (fieldName == "discA") qtyTB.Text = OITMP.TliEkptosiPerCent.ToString();
-                                        if (fieldName == "discB") qtyTB.Text = OITMP.TliEkptosi2.ToString();
+                                        if (fieldName == "discA") qtyTB.Text = orderLine.TliEkptosiPerCent.ToString();
+                                        if (fieldName == "discB") qtyTB.Text = orderLine.TliEkptosi2.ToString();
                                     }
                                     else
                                     {
@@ -116,22 +114,22 @@ namespace SalesOrders.Views
                             // A's 100 passes the sum check.
                             if (fieldName == "discA")
                             {
-                                TextBox qtyTB1 = (TextBox)grid.FindName("discB");
-                                if (qtyTB1.Text != "")
-                                { discBper = Convert.ToDecimal(qtyTB1.Text); }
+                                TextBox discBBox = (TextBox)grid.FindName("discB");
+                                if (discBBox.Text != "")
+                                { discBper = Convert.ToDecimal(discBBox.Text); }
 
-                                if ((Convert.ToDecimal(qtyTB.Text) == Convert.ToDecimal(100)) && (discBper == Convert.ToDecimal(100)))
+                                if ((Convert.ToDecimal(qtyTB.Text) == 100) && (discBper == 100))
                                 {
-                                    qtyTB1.Text = "";
+                                    discBBox.Text = "";
                                     discBper = 0;
                                 }
 
                                 // Sum check from A's side, using B as currently entered. Example:
                                 // A 70 with B 40 gives 110, so A is emptied and B kept.
-                                if ((Convert.ToDecimal(qtyTB.Text) + discBper) > (Convert.ToDecimal(100)))
+                                if ((Convert.ToDecimal(qtyTB.Text) + discBper) > 100)
                                 {
                                     qtyTB.Background = redBrush;
-                                    qtyTB.Foreground = yellowBrush;
+                                    qtyTB.Foreground = warningBrush;
                                     var messageDialog = new MessageDialog("Το άθροισμα των 2 εκπτώσεων στην γραμμή δεν πρέπει να υπερβαίνει το 100% ...");
                                     await messageDialog.ShowAsync();
                                     qtyTB.Background = whiteBrush;
@@ -144,26 +142,26 @@ namespace SalesOrders.Views
 
                             if (fieldName == "discB")
                             {
-                                TextBox qtyTB2 = (TextBox)grid.FindName("discA");
-                                if (qtyTB2.Text != "")
-                                { discAper = Convert.ToDecimal(qtyTB2.Text); }
+                                TextBox discABox = (TextBox)grid.FindName("discA");
+                                if (discABox.Text != "")
+                                { discAper = Convert.ToDecimal(discABox.Text); }
                                 // A zero or empty-equivalent B skips every B rule, so B = 0 is
                                 // always allowed.
                                 if (Convert.ToDecimal(qtyTB.Text) > 0)
                                 {
                                     // A at 100 leaves no room for B; B is emptied.
-                                    if ((discAper == Convert.ToDecimal(100)))
+                                    if ((discAper == 100))
                                     {
                                         qtyTB.Background = redBrush;
-                                        qtyTB.Foreground = yellowBrush;
+                                        qtyTB.Foreground = warningBrush;
                                         var messageDialog = new MessageDialog("Δεν επιτρέπεται Έκπτωση B, αφού η Έκπτωση A είναι 100% ...");
                                         await messageDialog.ShowAsync();
                                         qtyTB.Background = whiteBrush;
                                         qtyTB.Foreground = blueBrush;
-                                        var OITMP = neworderitemsList.FirstOrDefault(n => n.TliIteCode == item.StpIteCode);
-                                        if (OITMP != null)
+                                        var orderLine = neworderitemsList.FirstOrDefault(n => n.TliIteCode == item.StpIteCode);
+                                        if (orderLine != null)
                                         {
-                                            qtyTB.Text = OITMP.TliEkptosi2.ToString();
+                                            qtyTB.Text = orderLine.TliEkptosi2.ToString();
                                         }
                                         else
                                         {
@@ -178,18 +176,18 @@ namespace SalesOrders.Views
                                     // rejected and focus is sent to the A box. The focus move only
                                     // runs when the restored text is non-empty, which holds
                                     // whenever the restored value's ToString gives text.
-                                    if (discAper == Convert.ToDecimal(0))
+                                    if (discAper == 0)
                                     {
                                         qtyTB.Background = redBrush;
-                                        qtyTB.Foreground = yellowBrush;
+                                        qtyTB.Foreground = warningBrush;
                                         var messageDialog = new MessageDialog("Εισάγετε πρώτα την Έκπτωση Α ...");
                                         await messageDialog.ShowAsync();
                                         qtyTB.Background = whiteBrush;
                                         qtyTB.Foreground = blueBrush;
-                                        var OITMP = neworderitemsList.FirstOrDefault(n => n.TliIteCode == item.StpIteCode);
-                                        if (OITMP != null)
+                                        var orderLine = neworderitemsList.FirstOrDefault(n => n.TliIteCode == item.StpIteCode);
+                                        if (orderLine != null)
                                         {
-                                            qtyTB.Text = OITMP.TliEkptosi2.ToString();
+                                            qtyTB.Text = orderLine.TliEkptosi2.ToString();
                                         }
                                         else
                                         {
@@ -206,10 +204,10 @@ namespace SalesOrders.Views
 
                                     // Sum check from B's side. Example: A 60 with B 50 gives 110,
                                     // so B is emptied and A kept.
-                                    if ((Convert.ToDecimal(qtyTB.Text) + discAper) > (Convert.ToDecimal(100)))
+                                    if ((Convert.ToDecimal(qtyTB.Text) + discAper) > 100)
                                     {
                                         qtyTB.Background = redBrush;
-                                        qtyTB.Foreground = yellowBrush;
+                                        qtyTB.Foreground = warningBrush;
                                         var messageDialog = new MessageDialog("Το άθροισμα των 2 εκπτώσεων στην γραμμή δεν πρέπει να υπερβαίνει το 100% ...");
                                         await messageDialog.ShowAsync();
                                         qtyTB.Background = whiteBrush;
@@ -224,7 +222,7 @@ namespace SalesOrders.Views
                         else
                         {
                             qtyTB.Background = redBrush;
-                            qtyTB.Foreground = yellowBrush;
+                            qtyTB.Foreground = warningBrush;
                             var messageDialog = new MessageDialog("Πρέπει να εισάγετε μόνο νούμερα ...");
                             await messageDialog.ShowAsync();
                             qtyTB.Background = whiteBrush;
@@ -232,16 +230,16 @@ namespace SalesOrders.Views
                             // Non-numeric input: the saved order line for this item is preferred
                             // over the item defaults when picking a value to restore, though it is
                             // then cleared as well.
-                            var OITMP = neworderitemsList.FirstOrDefault(n => n.TliIteCode == item.StpIteCode);
-                            if (OITMP != null)
+                            var orderLine = neworderitemsList.FirstOrDefault(n => n.TliIteCode == item.StpIteCode);
+                            if (orderLine != null)
                             {
-                                if (fieldName == "unitprice") qtyTB.Text = OITMP.TliPrice.ToString();
-                                if (fieldName == "unitsA") qtyTB.Text = OITMP.TliPosotitaA.ToString();
-                                if (fieldName == "unitsB") qtyTB.Text = OITMP.TliPosotitaB.ToString();
-                                if (fieldName == "qtyfA") qtyTB.Text = OITMP.TliPosotitaFreeA.ToString();
-                                if (fieldName == "qtyfB") qtyTB.Text = OITMP.TliPosotitaFreeB.ToString();
-                                if (fieldName == "discA") qtyTB.Text = OITMP.TliEkptosiPerCent.ToString();
-                                if (fieldName == "discB") qtyTB.Text = OITMP.TliEkptosi2.ToString();
+                                if (fieldName == "unitprice") qtyTB.Text = orderLine.TliPrice.ToString();
+                                if (fieldName == "unitsA") qtyTB.Text = orderLine.TliPosotitaA.ToString();
+                                if (fieldName == "unitsB") qtyTB.Text = orderLine.TliPosotitaB.ToString();
+                                if (fieldName == "qtyfA") qtyTB.Text = orderLine.TliPosotitaFreeA.ToString();
+                                if (fieldName == "qtyfB") qtyTB.Text = orderLine.TliPosotitaFreeB.ToString();
+                                if (fieldName == "discA") qtyTB.Text = orderLine.TliEkptosiPerCent.ToString();
+                                if (fieldName == "discB") qtyTB.Text = orderLine.TliEkptosi2.ToString();
                             }
                             else
                             {

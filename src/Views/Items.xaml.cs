@@ -153,7 +153,7 @@ namespace SalesOrders.Views
 
         /// <summary>
         /// Counts 100 ms ticks; each keystroke sets TimerTick back to 0, so the list is filtered
-        /// with fo only after half a second without typing.
+        /// with MatchesQuery only after half a second without typing.
         /// </summary>
         private void InputTimer_Tick(object sender, object e)
         {
@@ -164,7 +164,7 @@ namespace SalesOrders.Views
                 InputTimer.Stop();
                 TimerTick = 0;
 
-                itemsList = itemsList.Where(fo).ToList();
+                itemsList = itemsList.Where(MatchesQuery).ToList();
                 ItemsListView.ItemsSource = itemsList;
             }
         }
@@ -224,12 +224,6 @@ namespace SalesOrders.Views
 
             if (ItemsSortPopup.IsOpen) { ItemsSortPopup.IsOpen = false; }
 
-            if (CategItemsPopup.IsOpen) { CategItemsPopup.IsOpen = false; }
-
-            if (OrdRemarksPopup.IsOpen) { OrdRemarksPopup.IsOpen = false; }
-
-            if (ItemsSortPopup.IsOpen) { ItemsSortPopup.IsOpen = false; }
-
             TimerTick = 0;
 
             // A shorter query than last time means characters were deleted, so filtering restarts
@@ -242,7 +236,7 @@ namespace SalesOrders.Views
             if (args.QueryText.Length > 0)
             {
                 // An empty query starts no timer; it shows the list reset above instead.
-                Query_Text = args.QueryText.ToString();
+                Query_Text = args.QueryText;
                 // The filter itself is deferred to InputTimer, and TimerTick is reset above so
                 // each keystroke restarts the wait instead of filtering on every character.
                 InputTimer.Start();
@@ -325,16 +319,16 @@ namespace SalesOrders.Views
             Button b = (Button)sender;
             // Tag "1" sorts by description and "2" by code; any other tag leaves the order as it
             // is but still rebinds the list.
-            String filter = b.Tag.ToString();
+            String sortId = b.Tag.ToString();
 
-            if (filter == "1")
+            if (sortId == "1")
             {
                 // Sorting reorders the current, possibly searched, itemsList; itemsListOrg is left
                 // unsorted, so deleting search text drops the sort order.
                 itemsList = itemsList.OrderBy(c => c.StpIteDescription).ToList();
             }
 
-            if (filter == "2")
+            if (sortId == "2")
             {
                 itemsList = itemsList.OrderBy(c => c.StpIteCode).ToList();
             }
@@ -349,14 +343,14 @@ namespace SalesOrders.Views
             }
 
             Button b = (Button)sender;
-            String filter = b.Tag.ToString();
+            String sortId = b.Tag.ToString();
 
-            if (filter == "1")
+            if (sortId == "1")
             {
                 itemsList = itemsList.OrderByDescending(c => c.StpIteDescription).ToList();
             }
 
-            if (filter == "2")
+            if (sortId == "2")
             {
                 itemsList = itemsList.OrderByDescending(c => c.StpIteCode).ToList();
             }
@@ -407,39 +401,39 @@ namespace SalesOrders.Views
                             // Each row template must hold a TextBox named unitsA whose Tag is the
                             // item code and whose parent Grid also holds unitsB; a missing box
                             // throws here.
-                            TextBox item1 = FindChild<TextBox>(presenter[0], "unitsA");
-                            grid = (item1.Parent as Grid);
-                            String iteCode = item1.Tag.ToString();
+                            TextBox unitsAtb = FindChild<TextBox>(presenter[0], "unitsA");
+                            grid = (unitsAtb.Parent as Grid);
+                            String iteCode = unitsAtb.Tag.ToString();
                             // First throws if no item in itemsList has this code, so the rows
                             // shown must come from itemsList and not from another list.
                             ASTP AstpItem = itemsList.First(p => p.StpIteCode == iteCode);
 
                             if (grid != null && AstpItem != null)
                             {
-                                item1.Text = AstpItem.StpYpoloipoA.ToString();
+                                unitsAtb.Text = AstpItem.StpYpoloipoA.ToString();
                                 // Zero and negative balances are both drawn red; only strictly
                                 // positive balances are green.
                                 if (AstpItem.StpYpoloipoA > 0)
                                 {
-                                    item1.Foreground = new SolidColorBrush(Colors.Green);
+                                    unitsAtb.Foreground = new SolidColorBrush(Colors.Green);
                                 }
                                 else
                                 {
-                                    item1.Foreground = new SolidColorBrush(Colors.Red);
+                                    unitsAtb.Foreground = new SolidColorBrush(Colors.Red);
                                 }
-                                item1.FontWeight = FontWeights.Bold;
+                                unitsAtb.FontWeight = FontWeights.Bold;
 
-                                TextBox item2 = (TextBox)grid.FindName("unitsB");
-                                item2.Text = AstpItem.StpYpoloipoB.ToString();
+                                TextBox unitsBtb = (TextBox)grid.FindName("unitsB");
+                                unitsBtb.Text = AstpItem.StpYpoloipoB.ToString();
                                 if (AstpItem.StpYpoloipoB > 0)
                                 {
-                                    item2.Foreground = new SolidColorBrush(Colors.Green);
+                                    unitsBtb.Foreground = new SolidColorBrush(Colors.Green);
                                 }
                                 else
                                 {
-                                    item2.Foreground = new SolidColorBrush(Colors.Red);
+                                    unitsBtb.Foreground = new SolidColorBrush(Colors.Red);
                                 }
-                                item2.FontWeight = FontWeights.Bold;
+                                unitsBtb.FontWeight = FontWeights.Bold;
                             }
                         }
                     }
@@ -457,9 +451,9 @@ namespace SalesOrders.Views
                     {
                         if (presenter.Count > 0)
                         {
-                            TextBox item1 = FindChild<TextBox>(presenter[0], "unitsA");
-                            grid = (item1.Parent as Grid);
-                            String iteCode = item1.Tag.ToString();
+                            TextBox unitsAtb = FindChild<TextBox>(presenter[0], "unitsA");
+                            grid = (unitsAtb.Parent as Grid);
+                            String iteCode = unitsAtb.Tag.ToString();
                             ASTP AstpItem = itemsList.First(p => p.StpIteCode == iteCode);
 
                             if (grid != null && AstpItem != null)
@@ -468,27 +462,27 @@ namespace SalesOrders.Views
                                 // matching how unentered quantities appear.
                                 if (AstpItem.UnitsA == 0)
                                 {
-                                    item1.Text = "";
+                                    unitsAtb.Text = "";
                                 }
                                 else
                                 {
-                                    item1.Text = AstpItem.UnitsA.ToString();
+                                    unitsAtb.Text = AstpItem.UnitsA.ToString();
                                 }
-                                item1.Foreground = new SolidColorBrush(Colors.Blue);
-                                item1.FontWeight = FontWeights.Normal;
+                                unitsAtb.Foreground = new SolidColorBrush(Colors.Blue);
+                                unitsAtb.FontWeight = FontWeights.Normal;
 
-                                TextBox item2 = (TextBox)grid.FindName("unitsB");
+                                TextBox unitsBtb = (TextBox)grid.FindName("unitsB");
 
                                 if (AstpItem.UnitsB == 0)
                                 {
-                                    item2.Text = "";
+                                    unitsBtb.Text = "";
                                 }
                                 else
                                 {
-                                    item2.Text = AstpItem.UnitsB.ToString();
+                                    unitsBtb.Text = AstpItem.UnitsB.ToString();
                                 }
-                                item2.Foreground = new SolidColorBrush(Colors.Blue);
-                                item2.FontWeight = FontWeights.Normal;
+                                unitsBtb.Foreground = new SolidColorBrush(Colors.Blue);
+                                unitsBtb.FontWeight = FontWeights.Normal;
                             }
                         }
                     }
