@@ -112,8 +112,8 @@ namespace SalesOrders.Views
                     // The two discounts stack: discB applies to the amount already reduced by
                     // discA. For example, 54.00 less 10% is 48.60, and less 5% more is 46.17, not
                     // the 45.90 that a single 15% would give. Only the final result is rounded.
-                    string afterDiscA = (Convert.ToDecimal(totalprice.Text) - Convert.ToDecimal(totalprice.Text) * (Convert.ToDecimal(discA.Text) / 100)).ToString();
-                    finalprice.Text = Math.Round(Convert.ToDecimal(afterDiscA) - Convert.ToDecimal(afterDiscA) * (Convert.ToDecimal(discB.Text) / 100), 2).ToString();
+                    decimal afterDiscA = Convert.ToDecimal(totalprice.Text) - Convert.ToDecimal(totalprice.Text) * (Convert.ToDecimal(discA.Text) / 100);
+                    finalprice.Text = Math.Round(afterDiscA - afterDiscA * (Convert.ToDecimal(discB.Text) / 100), 2).ToString();
                     // A line with any quantity is expanded. Row heights 1 and 0 mark collapsed
                     // rows and become 23 and 37. The block below reverses exactly this mapping, so
                     // rows with other heights are never touched.

@@ -334,14 +334,14 @@ namespace SalesOrders.Views
                     // The line total always uses the first unit, even when the user counts in the
                     // second. For example, 24 × 1.25 = 30.00, rounded to 2 places.
                     totalprice.Text = (Math.Round(Convert.ToDecimal(unitsA.Text) * Convert.ToDecimal(unitprice.Text), 2)).ToString();
-                    string afterDiscA;
+                    decimal afterDiscA;
                     // The discounts are applied one after the other, not added together. Discount
                     // A is applied to the total, with no rounding in between.
-                    afterDiscA = (Convert.ToDecimal(totalprice.Text) - (Convert.ToDecimal(totalprice.Text) * (Convert.ToDecimal(discA.Text) / 100))).ToString();
+                    afterDiscA = Convert.ToDecimal(totalprice.Text) - (Convert.ToDecimal(totalprice.Text) * (Convert.ToDecimal(discA.Text) / 100));
                     // Discount B is applied to the result of discount A and then rounded to 2
                     // places. For example, 30.00 less 10% is 27.00, and less 5% is 25.65, where a
                     // combined 15% would give 25.50.
-                    finalprice.Text = (Math.Round(Convert.ToDecimal(afterDiscA) - (Convert.ToDecimal(afterDiscA) * (Convert.ToDecimal(discB.Text) / 100)),2)).ToString();
+                    finalprice.Text = (Math.Round(afterDiscA - (afterDiscA * (Convert.ToDecimal(discB.Text) / 100)),2)).ToString();
          
                    quantityChanged = true;
 

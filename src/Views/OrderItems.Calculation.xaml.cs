@@ -112,11 +112,10 @@ namespace SalesOrders.Views
                         totalprice.Text = Math.Round((Convert.ToDecimal(unitsA.Text) * Convert.ToDecimal(unitprice.Text)), 2).ToString();
                         // The two discounts are applied in sequence, not added together. For
                         // example, 100.00 with 10% then 5% gives 90 and then 85.50, not 85.00.
-                        var tempPrice = (Convert.ToDecimal(totalprice.Text) - (Convert.ToDecimal(totalprice.Text) * (Convert.ToDecimal(discA.Text) / 100)));
-                        var myPrice = tempPrice.ToString();
+                        var afterDiscA = (Convert.ToDecimal(totalprice.Text) - (Convert.ToDecimal(totalprice.Text) * (Convert.ToDecimal(discA.Text) / 100)));
                         // The intermediate price is not rounded. Only the final price is rounded
                         // to 2 places.
-                        finalprice.Text = Math.Round((Convert.ToDecimal(myPrice) - (Convert.ToDecimal(myPrice) * (Convert.ToDecimal(discB.Text) / 100))), 2).ToString();
+                        finalprice.Text = Math.Round((afterDiscA - (afterDiscA * (Convert.ToDecimal(discB.Text) / 100))), 2).ToString();
 
                         // When both unit fields are zero, the line-delete handler runs. The code
                         // then still writes back and updates the item below.

@@ -36,8 +36,8 @@ namespace SalesOrders.Views
             if (TropPlirPopup.IsOpen == true) TropPlirPopup.IsOpen = false;
             if (OrdRemarksPopup.IsOpen == true) OrdRemarksPopup.IsOpen = false;
 
-            Button _button = (Button)sender;
-            var tliAutoNumber = Convert.ToInt32(_button.Tag.ToString());
+            Button button = (Button)sender;
+            var tliAutoNumber = Convert.ToInt32(button.Tag.ToString());
 
             // First throws when no line matches the Tag, so the null check below never runs for a
             // missing line.
@@ -83,7 +83,7 @@ namespace SalesOrders.Views
                     // The copy is a free-of-charge line: 100 per cent discount, zero final value
                     // and zero VAT, while TliAjia keeps the gross value, e.g. price 2.50 at
                     // quantity 12 gives 30.00.
-                    var itp = new OITMP
+                    var copiedItem = new OITMP
                     {
                         ThrAutonumber = MyOrder.ThrAutonumber,
                         TliAutoNumber = minId,
@@ -120,8 +120,8 @@ namespace SalesOrders.Views
                     };
                     // The line is stored first and then added to the in-memory list, so the list
                     // only holds lines that were handed to storage.
-                    orderitemsVM.CreateOrderItem(itp);  //apothikeysi stin ArOitemp
-                    orderitemsList.Add(itp);            //prosthiki stin lista
+                    orderitemsVM.CreateOrderItem(copiedItem);  //apothikeysi stin ArOitemp
+                    orderitemsList.Add(copiedItem);            //prosthiki stin lista
                     // Clearing ItemsSource before assigning the same list again makes the ListView
                     // rebuild, since the list object itself does not change.
                     OrdItemsListView.ItemsSource = null;
@@ -169,17 +169,17 @@ namespace SalesOrders.Views
             if (TropPlirPopup.IsOpen == true) TropPlirPopup.IsOpen = false;
             if (OrdRemarksPopup.IsOpen == true) OrdRemarksPopup.IsOpen = false;
 
-            Button _button = (Button)sender;
-            var tliAutoNumber = Convert.ToInt32(_button.Tag.ToString());
-            var itp = orderitemsList.First(p => p.TliAutoNumber == tliAutoNumber);
-            if (itp != null)
+            Button button = (Button)sender;
+            var tliAutoNumber = Convert.ToInt32(button.Tag.ToString());
+            var itemToDelete = orderitemsList.First(p => p.TliAutoNumber == tliAutoNumber);
+            if (itemToDelete != null)
             {
-                var _text = orderitemsVM.DeleteOrderItem(itp);
+                var deleteResult = orderitemsVM.DeleteOrderItem(itemToDelete);
                 // Only the exact reply "ok" removes the line from the list; any other text is
                 // shown to the user as the error and the list stays as it is.
-                if (_text == "ok")
+                if (deleteResult == "ok")
                 {
-                    orderitemsList.Remove(itp);
+                    orderitemsList.Remove(itemToDelete);
                     OrdItemsListView.ItemsSource = null;
                     OrdItemsListView.ItemsSource = orderitemsList;
                     oicount.Text = orderitemsList.Count.ToString();
@@ -196,7 +196,7 @@ namespace SalesOrders.Views
                 }
                 else
                 {
-                    var dialog = new MessageDialog(_text);
+                    var dialog = new MessageDialog(deleteResult);
                     await dialog.ShowAsync();
                 }
             }

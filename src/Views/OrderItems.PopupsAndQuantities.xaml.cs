@@ -170,13 +170,13 @@ namespace SalesOrders.Views
                 if (OrdRemarksPopup.IsOpen == true)
                     OrdRemarksPopup.IsOpen = false;
 
-                Button certusname = (Button)sender;
+                Button minusButton = (Button)sender;
                 // The step buttons sit directly in the row Grid, whose named boxes are looked up
                 // below.
-                Grid containerControl = (Grid)certusname.Parent;
+                Grid containerControl = (Grid)minusButton.Parent;
                 // The button's Tag holds the line's TliAutoNumber, which links the row to its
                 // OITMP entry.
-                int tliAutoNumber = Convert.ToInt32(certusname.Tag.ToString());
+                int tliAutoNumber = Convert.ToInt32(minusButton.Tag.ToString());
                 OITMP itemP = orderitemsList.First(p => p.TliAutoNumber == tliAutoNumber);
 
                 if (itemP != null)
@@ -274,12 +274,8 @@ namespace SalesOrders.Views
                         // amount left after the first, and only the final value is rounded.
                         // Example: 10 units at 2.50 gives 25.00; 10% leaves 22.5; a further 5%
                         // gives 21.375, shown as 21.38.
-                        Decimal range = Convert.ToDecimal(orditemtotalprice.Text) - Convert.ToDecimal(orditemtotalprice.Text) * (Convert.ToDecimal(orditemdisc.Text) / 100);
-
-                        // The first discounted amount goes through a string and back to decimal
-                        // unchanged before the second discount.
-                        String tempval = range.ToString();
-                        orditemfinalprice.Text = Math.Round((Convert.ToDecimal(tempval) - Convert.ToDecimal(tempval) * (Convert.ToDecimal(orditemdisc2.Text) / 100)), 2).ToString();
+                        Decimal afterDiscA = Convert.ToDecimal(orditemtotalprice.Text) - Convert.ToDecimal(orditemtotalprice.Text) * (Convert.ToDecimal(orditemdisc.Text) / 100);
+                        orditemfinalprice.Text = Math.Round((afterDiscA - afterDiscA * (Convert.ToDecimal(orditemdisc2.Text) / 100)), 2).ToString();
 
                         // Every field of the line is copied from the row's boxes, so the line is
                         // saved as it is displayed, including edits that have not yet been
@@ -362,11 +358,11 @@ namespace SalesOrders.Views
                 if (OrdRemarksPopup.IsOpen == true)
                     OrdRemarksPopup.IsOpen = false;
 
-                Button certusname = (Button)sender;
+                Button plusButton = (Button)sender;
                 // The row grid is kept in the page field grid, unlike in Minus_Click, where it
                 // stays local.
-                grid = (Grid)certusname.Parent;
-                int tliAutoNumber = Convert.ToInt32(certusname.Tag.ToString());
+                grid = (Grid)plusButton.Parent;
+                int tliAutoNumber = Convert.ToInt32(plusButton.Tag.ToString());
                 OITMP itemP = orderitemsList.First(p => p.TliAutoNumber == tliAutoNumber);
 
                 if (itemP != null)
@@ -430,10 +426,8 @@ namespace SalesOrders.Views
                     // Same chained calculation as Minus_Click: value = A * price, then discA, then
                     // discB on what remains, rounded to 2 decimals.
                     orditemtotalprice.Text = Math.Round((Convert.ToDecimal(orditemunitsA.Text) * Convert.ToDecimal(orditemprice.Text)), 2).ToString();
-                    Decimal range = Convert.ToDecimal(orditemtotalprice.Text) - Convert.ToDecimal(orditemtotalprice.Text) * (Convert.ToDecimal(orditemdisc.Text) / 100);
-
-                    String tempval = range.ToString();
-                    orditemfinalprice.Text = Math.Round((Convert.ToDecimal(tempval) - Convert.ToDecimal(tempval) * (Convert.ToDecimal(orditemdisc2.Text) / 100)), 2).ToString();
+                    Decimal afterDiscA = Convert.ToDecimal(orditemtotalprice.Text) - Convert.ToDecimal(orditemtotalprice.Text) * (Convert.ToDecimal(orditemdisc.Text) / 100);
+                    orditemfinalprice.Text = Math.Round((afterDiscA - afterDiscA * (Convert.ToDecimal(orditemdisc2.Text) / 100)), 2).ToString();
 
                     itemP.TliPrice = Convert.ToDecimal(orditemprice.Text);
                     itemP.TliPosotitaA = Convert.ToDecimal(orditemunitsA.Text);

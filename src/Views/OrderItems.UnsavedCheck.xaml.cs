@@ -115,18 +115,17 @@ namespace SalesOrders.Views
             {
                 // If the order has NOT been saved and it has been modified from our last "Save" we need to ask to save what we have
                 var dialog = new MessageDialog("Η Παραγγελία δεν έχει αποθηκευτεί. Παρακαλώ επιλέξτε:");
-                var customCommand = new UICommand("Αποθήκευση ...");
-                var customCommand1 = new UICommand("Ακύρωση ...");
-                dialog.Commands.Add(customCommand);
-                dialog.Commands.Add(customCommand1);
+                var saveCommand = new UICommand("Αποθήκευση ...");
+                var discardCommand = new UICommand("Ακύρωση ...");
+                dialog.Commands.Add(saveCommand);
+                dialog.Commands.Add(discardCommand);
                 // Enter chooses save and Escape chooses discard.
                 dialog.DefaultCommandIndex = 0;
                 dialog.CancelCommandIndex = 1;
-                IUICommand generatedvar = await dialog.ShowAsync();
-                IUICommand command = generatedvar;
+                IUICommand command = await dialog.ShowAsync();
                 // The dialog returns the same command object that was added, so a reference
                 // comparison picks the choice.
-                if (command == customCommand)
+                if (command == saveCommand)
                 {
                     // SavePopupButton goes back once the save succeeds; otherwise the page stays open.
                     SavePopupButton(sender, e);

@@ -41,10 +41,10 @@ namespace SalesOrders.Views
                 return;
             }
 
-            Brush lBrush1 = new SolidColorBrush(Windows.UI.Colors.White);
-            Brush lBrush2 = new SolidColorBrush(Windows.UI.Colors.Blue);
-            Brush lBrush3 = new SolidColorBrush(Windows.UI.Colors.Red);
-            Brush lBrush4 = new SolidColorBrush(Windows.UI.Colors.White);
+            Brush whiteBrush = new SolidColorBrush(Windows.UI.Colors.White);
+            Brush blueBrush = new SolidColorBrush(Windows.UI.Colors.Blue);
+            Brush redBrush = new SolidColorBrush(Windows.UI.Colors.Red);
+            Brush warningBrush = new SolidColorBrush(Windows.UI.Colors.White);
 
             decimal lPerEkpt = 0;
             decimal lPerEkptFpa = 0;
@@ -95,12 +95,12 @@ namespace SalesOrders.Views
                                 // cleared, not kept.
                                 if (Convert.ToDecimal(lfield.Text) > 100)
                                 {
-                                    lfield.Background = lBrush3;
-                                    lfield.Foreground = lBrush4;
+                                    lfield.Background = redBrush;
+                                    lfield.Foreground = warningBrush;
                                     MessageDialog m = new MessageDialog("Η Έκπτωση δεν πρέπει να υπερβαίνει το 100% ...");
                                     await m.ShowAsync();
-                                    lfield.Background = lBrush1;
-                                    lfield.Foreground = lBrush2;
+                                    lfield.Background = whiteBrush;
+                                    lfield.Foreground = blueBrush;
                                     if (fieldName == "discA")
                                     {
                                         // The stored value is written back, but the next check
@@ -140,12 +140,12 @@ namespace SalesOrders.Views
                                     // discA 60 with discB 50 gives 110 > 100, so discA is cleared.
                                     if (Convert.ToDecimal(lfield.Text) + lPerEkptFpa > 100)
                                     {
-                                        lfield.Background = lBrush3;
-                                        lfield.Foreground = lBrush4;
+                                        lfield.Background = redBrush;
+                                        lfield.Foreground = warningBrush;
                                         MessageDialog m = new MessageDialog("Το άθροισμα των 2 εκπτώσεων στην γραμμή δεν πρέπει να υπερβαίνει το 100% ...");
                                         await m.ShowAsync();
-                                        lfield.Background = lBrush1;
-                                        lfield.Foreground = lBrush2;
+                                        lfield.Background = whiteBrush;
+                                        lfield.Foreground = blueBrush;
                                         lfield.Text = "";
                                     }
                                 }
@@ -163,12 +163,12 @@ namespace SalesOrders.Views
                                         // discB is not allowed when discA is already 100%.
                                         if (lPerEkpt == 100)
                                         {
-                                            lfield.Background = lBrush3;
-                                            lfield.Foreground = lBrush4;
+                                            lfield.Background = redBrush;
+                                            lfield.Foreground = warningBrush;
                                             MessageDialog m = new MessageDialog("Δεν επιτρέπεται Έκπτωση B, αφού η Έκπτωση A είναι 100% ...");
                                             await m.ShowAsync();
-                                            lfield.Background = lBrush1;
-                                            lfield.Foreground = lBrush2;
+                                            lfield.Background = whiteBrush;
+                                            lfield.Foreground = blueBrush;
                                             lfield.Text = orderitem.TliEkptosi2.ToString();
                                             if (lfield.Text != "")
                                             {
@@ -177,12 +177,12 @@ namespace SalesOrders.Views
                                         }
                                         else if (lPerEkpt == 0)
                                         {
-                                            lfield.Background = lBrush3;
-                                            lfield.Foreground = lBrush4;
+                                            lfield.Background = redBrush;
+                                            lfield.Foreground = warningBrush;
                                             MessageDialog m = new MessageDialog("Εισάγετε πρώτα την Έκπτωση Α ...");
                                             await m.ShowAsync();
-                                            lfield.Background = lBrush1;
-                                            lfield.Foreground = lBrush2;
+                                            lfield.Background = whiteBrush;
+                                            lfield.Foreground = blueBrush;
                                             lfield.Text = orderitem.TliEkptosi2.ToString();
                                             if (lfield.Text != "")
                                             {
@@ -198,12 +198,12 @@ namespace SalesOrders.Views
                                             // accepted.
                                             if (Convert.ToDecimal(lfield.Text) + lPerEkpt > 100)
                                             {
-                                                lfield.Background = lBrush3;
-                                                lfield.Foreground = lBrush4;
+                                                lfield.Background = redBrush;
+                                                lfield.Foreground = warningBrush;
                                                 MessageDialog m = new MessageDialog("Το άθροισμα των 2 εκπτώσεων στην γραμμή δεν πρέπει να υπερβαίνει το 100% ...");
                                                 await m.ShowAsync();
-                                                lfield.Background = lBrush1;
-                                                lfield.Foreground = lBrush2;
+                                                lfield.Background = whiteBrush;
+                                                lfield.Foreground = blueBrush;
                                                 lfield.Text = "";
                                             }
                                         }
@@ -213,12 +213,12 @@ namespace SalesOrders.Views
                         }  // Regex
                         else
                         {
-                            lfield.Background = lBrush3;
-                            lfield.Foreground = lBrush4;
+                            lfield.Background = redBrush;
+                            lfield.Foreground = warningBrush;
                             MessageDialog m = new MessageDialog("Πρέπει να εισάγετε μόνο νούμερα ...");
                             await m.ShowAsync();
-                            lfield.Background = lBrush1;
-                            lfield.Foreground = lBrush2;
+                            lfield.Background = whiteBrush;
+                            lfield.Foreground = blueBrush;
                             // Each field name maps to its own stored property. A name not listed
                             // here restores nothing, and the clear below still runs.
                             if (fieldName == "unitprice")

@@ -330,11 +330,11 @@ namespace SalesOrders.Views
                 {
                     ListViewItem listViewItem = (ListViewItem)OrdItemsListView.ContainerFromItem(itm);
 
-                    List<ContentPresenter> childrenA = this.FindChildren<ContentPresenter>(listViewItem);
+                    List<ContentPresenter> presenters = this.FindChildren<ContentPresenter>(listViewItem);
 
-                    if (childrenA != null && childrenA.Count > 0)
+                    if (presenters != null && presenters.Count > 0)
                     {
-                        TextBox unitsAtb = FindChild<TextBox>(childrenA[0], "unitsA");
+                        TextBox unitsAtb = FindChild<TextBox>(presenters[0], "unitsA");
                         grid = (Grid)unitsAtb.Parent;
                         // The row's unitsA Tag holds the line's TliAutoNumber. It must parse as an
                         // int, and a matching line must exist in orderitemsList, or First throws.
@@ -382,11 +382,11 @@ namespace SalesOrders.Views
                 {
                     ListViewItem listViewItem = (ListViewItem)OrdItemsListView.ContainerFromItem(itm);
 
-                    List<ContentPresenter> childrenA = this.FindChildren<ContentPresenter>(listViewItem);
+                    List<ContentPresenter> presenters = this.FindChildren<ContentPresenter>(listViewItem);
 
-                    if (childrenA != null && childrenA.Count > 0)
+                    if (presenters != null && presenters.Count > 0)
                     {
-                        TextBox unitsAtb = FindChild<TextBox>(childrenA[0], "unitsA");
+                        TextBox unitsAtb = FindChild<TextBox>(presenters[0], "unitsA");
                         grid = (Grid)unitsAtb.Parent;
                         int tliAutoNumber = Convert.ToInt32(unitsAtb.Tag.ToString());
                         OITMP orderItem = orderitemsList.First(p => p.TliAutoNumber == tliAutoNumber);
@@ -450,7 +450,6 @@ namespace SalesOrders.Views
             // When the selection is cleared, SelectedItem is null, so the last removed item stands
             // in for the row whose buttons get toggled.
             object orderItem = OrdItemsListView.SelectedItem;
-            int index = OrdItemsListView.SelectedIndex;
 
             if (orderItem == null)
             {
@@ -468,17 +467,17 @@ namespace SalesOrders.Views
 
             ListViewItem listViewItem = (ListViewItem)OrdItemsListView.ContainerFromItem(orderItem);
 
-            List<ContentPresenter> childListViewItem = this.FindChildren<ContentPresenter>(listViewItem);
+            List<ContentPresenter> presenters = this.FindChildren<ContentPresenter>(listViewItem);
 
-            if (childListViewItem != null && childListViewItem.Count > 0)
+            if (presenters != null && presenters.Count > 0)
             {
-                List<Button> childButton = this.FindChildren<Button>(childListViewItem[0]);
+                List<Button> rowButtons = this.FindChildren<Button>(presenters[0]);
 
-                if (childButton != null && childButton.Count > 0)
+                if (rowButtons != null && rowButtons.Count > 0)
                 {
-                    for (int i = 0; i < childButton.Count; i++)
+                    for (int i = 0; i < rowButtons.Count; i++)
                     {
-                        Button button = childButton[i];
+                        Button button = rowButtons[i];
 
                         // The DeleteOrderItem button's Tag carries the line's TliAutoNumber, and
                         // its parent Grid also holds the Minus, Plus and CopyOrderItem buttons.
